@@ -175,6 +175,14 @@ public class InGameController : MonoBehaviour
         return (string)val_field.GetValue(sb);
     }
 
+    /// <summary>
+    /// A notification that has faded out is taken off the screen.
+    /// </summary>
+    public void disableNotification(NotificationWidget widget)
+    {
+        widget.gameObject.SetActive(false);
+    }
+
     public void hideMultiplier()
     {
         scoreMultiplierIsActive = false;

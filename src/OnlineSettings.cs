@@ -63,6 +63,7 @@ using System.Collections.Generic;
 	}
 	
 	void Start() {
+		InitAllGoodsId();
 		if (settingsReady != null)
 		{
 			// Handlers run synchronously, before the ad service is initialised.

@@ -151,7 +151,7 @@ public class Selected : MonoBehaviour{
                 customPassType.text = "REACH FINISH IN TIME";
                 break;
             case PassType.TravelingDistanceInTime:
-                customPassType.text = "RIDE " + customPass[indexnum-1].leftDistance + " KM IN " + customPass[indexnum-1].leftTime + " SECONDS";
+                customPassType.text = "RIDE " + customPass[indexnum-1].leftDistance / 1000f + " KM IN " + customPass[indexnum-1].leftTime + " SECONDS";
                 break;
             case PassType.OverTakeInAnyTime:
                 customPassType.text = "OVERTAKE  " + customPass[indexnum-1].overTake + " CARS IN " + customPass[indexnum-1].leftTime + " SECONDS";
@@ -439,7 +439,7 @@ public class Selected : MonoBehaviour{
                 customPassType.text = "REACH FINISH IN TIME";
                 break;
             case PassType.TravelingDistanceInTime:
-                customPassType.text = "RIDE " + customPass[indexnum-1].leftDistance + " KM IN " + customPass[indexnum-1].leftTime + " SECONDS";
+                customPassType.text = "RIDE " + customPass[indexnum-1].leftDistance / 1000f + " KM IN " + customPass[indexnum-1].leftTime + " SECONDS";
                 break;
             case PassType.OverTakeInAnyTime:
                 customPassType.text = "OVERTAKE  " + customPass[indexnum-1].overTake + " CARS IN " + customPass[indexnum-1].leftTime + " SECONDS";

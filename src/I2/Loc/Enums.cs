@@ -41,7 +41,8 @@ public enum AudioType
 public enum LaneType
 {
     FOURLANES,
-    TWOLANES
+    TWOLANES,
+    ONELANE = FOURLANES
 }
 
 public enum TriggerType 
@@ -112,7 +113,8 @@ public enum CameraMode
     TOP,
     HOOD,
     BACK,
-    SLOWMOTION
+    SLOWMOTION,
+    FAR = TOP
 }
 public enum HornType
 {
@@ -142,7 +144,8 @@ public enum GameType
 {
     ENDLESS,
     TIME_ATTACK,
-    FREE_RIDE
+    FREE_RIDE,
+    FOLLOW = ENDLESS
 }
 
 public enum AIType

@@ -1,0 +1,4 @@
+[System.Serializable]
+public class CoinPackData {
+	public string id;
+}

@@ -23,6 +23,7 @@ public static class Program
         try {
             Scenes.Register();
             Host.LoadScene(Scenes.MainMenu);
+            Host.Frame(); // the player shows the first frame before anyone can touch it
             string line;
             while ((line = input.ReadLine()) != null) {
                 string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);

@@ -95,4 +95,38 @@ public class DataTests
         Achievements.unlockPendingAchievements();
         Assert.Equal(new[] { "a", "b" }, Social.reported);
     }
+
+    [Fact]
+    public void AnEndlessRunKeepsItsBestScoreByLayout()
+    {
+        // Best scores are kept only where the menu's OnlineSettings lives on.
+        TestGame.Menu();
+        PlayerPrefs.SetInt("tutorialForControls", 0);
+        ApplicationController.gameType = GameType.ENDLESS;
+        ApplicationController.laneType = LaneType.FOURLANES;
+        Host.LoadScene(Scenes.Race);
+        Host.Run(2f);
+        GameController.score = 500f;
+        CarController.instance.hasExtraLife = false;
+        GameController.instance.playerMadeCrash();
+        Host.Run(2f);
+        Assert.Equal(500, DataController.instance.highscoreForOneWay);
+        Assert.Equal(0, DataController.instance.highscoreForTwoWay);
+        Assert.False(GameOverController.instance.wrongLaneRowGO.activeSelf);
+        Assert.True(GameOverController.instance.newHighScore.enabled);
+
+        // The same score again on the two-way road is new there; a tie is not.
+        PlayerPrefs.SetInt("highscoreForTwoWay", 500);
+        ApplicationController.laneType = LaneType.TWOLANES;
+        Host.LoadScene(Scenes.Race);
+        Host.Run(2f);
+        GameController.score = 500f;
+        CarController.instance.hasExtraLife = false;
+        GameController.instance.playerMadeCrash();
+        Host.Run(2f);
+        Assert.True(GameOverController.isOpen);
+        Assert.True(GameOverController.instance.wrongLaneRowGO.activeSelf);
+        Assert.False(GameOverController.instance.newHighScore.enabled);
+        TestGame.NoErrors();
+    }
 }

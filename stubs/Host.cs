@@ -8,18 +8,8 @@ namespace UnityEngine
 {
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public class WaitForSecondsRealtime : YieldInstruction { public float waitTime; public WaitForSecondsRealtime(float time) { waitTime = time; } }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
     public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public abstract class CustomYieldInstruction { public abstract bool keepWaiting { get; } }
-    public sealed class WaitUntil : CustomYieldInstruction {
-        readonly Func<bool> p; public WaitUntil(Func<bool> predicate) { p = predicate; }
-        public override bool keepWaiting => !p();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction {
-        readonly Func<bool> p; public WaitWhile(Func<bool> predicate) { p = predicate; }
-        public override bool keepWaiting => p();
-    }
 
     public sealed class Coroutine : YieldInstruction
     {
@@ -49,7 +39,6 @@ namespace UnityEngine
     {
         public static List<Exception> errors = new List<Exception>();
         public static string sceneName { get; private set; } = "";
-        public static bool quitRequested;
 
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -74,7 +63,6 @@ namespace UnityEngine
             destroyQueue.Clear();
             Compact();
             sceneName = name;
-            Time.levelLoadTime = Time.timeD;
             Build(build);
         }
 
@@ -143,15 +131,13 @@ namespace UnityEngine
         // ---- input for the host ----
         public static void SetAxis(string name, float value) { Input.axes[name] = value; }
         public static void SetMouse(Vector3 position, bool down) { Input.mousePos = position; Input.mouseHeld = down; }
-        public static void SetTouches(params Touch[] touches) { Input.touchList = touches ?? new Touch[0]; }
         public static void SetAcceleration(Vector3 a) { Input.accel = a; }
-        public static void SetKey(KeyCode key, bool down) { if (down) Input.keysHeld.Add(key); else Input.keysHeld.Remove(key); }
 
         public static void Reset() {
             foreach (var go in objects) { go.destroyed = true; foreach (var c in go.comps) c.destroyed = true; }
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
             scenes.Clear(); resources.Clear(); errors.Clear();
-            deferWake = 0; phase = 0; pendingLoad = null; sceneName = ""; quitRequested = false;
+            deferWake = 0; phase = 0; pendingLoad = null; sceneName = "";
             PlayerPrefs.DeleteAll();
             Input.Reset();
             Time.Reset();
@@ -159,10 +145,8 @@ namespace UnityEngine
             LayerMask.Reset();
             Shader.Reset();
             Social.reported.Clear();
-            Application.Reset();
             Screen.width = 1280; Screen.height = 720;
             RenderSettings.fog = false;
-            AudioListener.volume = 1; AudioListener.pause = false;
             Go.Reset();
             RiseSdk.instance = null;
             Advertisements.Advertisement.Reset();
@@ -206,11 +190,6 @@ namespace UnityEngine
                 LogException(e);
             }
             return null;
-        }
-
-        internal static void CallByName(MonoBehaviour mb, string name, object arg) {
-            var m = FindMethod(mb.GetType(), name, 1) ?? FindMethod(mb.GetType(), name, 0);
-            if (m != null) Call(mb, m, arg);
         }
 
         internal static void LogException(Exception e) {
@@ -384,7 +363,6 @@ namespace UnityEngine
             c.child = null;
             switch (y) {
                 case WaitForSeconds w: c.wait = w; c.until = Time.timeD + w.seconds; break;
-                case WaitForSecondsRealtime r: c.wait = r; c.until = Time.realtimeD + r.waitTime; break;
                 case Coroutine co: c.wait = co; c.child = co; break;
                 case IEnumerator e: {
                     var co = StartRoutine(c.owner, e, null);
@@ -419,9 +397,7 @@ namespace UnityEngine
                     case WaitForEndOfFrame _: ready = endOfFrame && (later || c.waitPhase < 7); break;
                     case Coroutine co: ready = !endOfFrame && co.done; break;
                     case WaitForSeconds _: ready = !endOfFrame && later && Time.timeD >= c.until; break;
-                    case WaitForSecondsRealtime _: ready = !endOfFrame && later && Time.realtimeD >= c.until; break;
                     case WaitForFixedUpdate _: ready = !endOfFrame && later && Time.timeScale > 0; break;
-                    case CustomYieldInstruction cy: ready = !endOfFrame && !cy.keepWaiting; break;
                     default: ready = !endOfFrame && later; break;
                 }
                 if (ready) Step(c);

@@ -1,4 +1,4 @@
-// Stand-ins for the outside libraries the game calls (ad service, RiseSdk ads/analytics, GoKit tweens): plain stand-ins that record calls; nothing is shown.
+// Stand-ins for the outside libraries the game calls: the ad service and RiseSdk (ads/analytics) only record the calls, nothing is shown; GoKit is a small working tween replacement.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -11,13 +11,9 @@ namespace UnityEngine.Advertisements
         public static string gameId { get; private set; }
         public static bool testMode { get; private set; }
         public static bool isInitialized { get; private set; }
-        public static bool isSupported => true;
-        public static void Initialize(string gameId) => Initialize(gameId, false);
         public static void Initialize(string gameId, bool testMode) {
             Advertisement.gameId = gameId; Advertisement.testMode = testMode; isInitialized = true;
         }
-        public static bool IsReady() => false;
-        public static bool IsReady(string placementId) => false;
         internal static void Reset() { gameId = null; testMode = false; isInitialized = false; }
     }
 }
@@ -35,12 +31,11 @@ public class RiseSdk
     public void UM_failLevel(string level) { calls.Add("UM_failLevel:" + level); }
 }
 
-// GoKit tween library, small working replacement: tweens a Transform's position/localPosition linearly in scaled time.
+// GoKit tween library, small working replacement: tweens a Transform's localPosition linearly in scaled time.
 public class GoTweenConfig
 {
     internal readonly List<(bool local, Vector3 end, bool relative)> props = new List<(bool, Vector3, bool)>();
     public GoTweenConfig localPosition(Vector3 endValue, bool isRelative = false) { props.Add((true, endValue, isRelative)); return this; }
-    public GoTweenConfig position(Vector3 endValue, bool isRelative = false) { props.Add((false, endValue, isRelative)); return this; }
 }
 
 public class GoTween
@@ -48,7 +43,6 @@ public class GoTween
     public object target { get; internal set; }
     public float duration { get; internal set; }
     public float elapsed { get; internal set; }
-    public bool isComplete { get; internal set; }
     internal readonly List<(bool local, Vector3 start, Vector3 end)> props = new List<(bool, Vector3, Vector3)>();
 
     internal void Apply(float t) {
@@ -83,7 +77,7 @@ public static class Go
             tw.elapsed += deltaTime;
             float t = tw.duration <= 0 ? 1f : Math.Min(1f, tw.elapsed / tw.duration);
             tw.Apply(t);
-            if (t >= 1f) { tw.isComplete = true; tweens.Remove(tw); }
+            if (t >= 1f) tweens.Remove(tw);
         }
     }
 

@@ -17,8 +17,6 @@ namespace UnityEngine
         string objName = "";
 
         public virtual string name { get => objName; set => objName = value; }
-        public int GetInstanceID() => instanceId;
-        public override string ToString() => name + " (" + GetType().FullName + ")";
         public override bool Equals(object o) => ReferenceEquals(this, o);
         public override int GetHashCode() => instanceId;
 
@@ -39,21 +37,11 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, null, false, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Cloner.Clone(original, parent, true, position, rotation);
-        public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false, null, null);
-        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays) => Cloner.Clone(original, parent, worldPositionStays, null, null);
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Instantiate((Object)original, parent, worldPositionStays);
 
         public static void Destroy(Object obj) => Host.QueueDestroy(obj, 0f);
-        public static void Destroy(Object obj, float t) => Host.QueueDestroy(obj, t);
         public static void DestroyObject(Object obj) => Host.QueueDestroy(obj, 0f);
-        public static void DestroyObject(Object obj, float t) => Host.QueueDestroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Host.DestroyNow(obj);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Host.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object obj) {
             GameObject go = obj is GameObject g ? g : (obj as Component)?.gameObject;
             if (go != null) go.transform.root.gameObject.dontDestroy = true;
@@ -75,14 +63,6 @@ namespace UnityEngine
             }
             return list.ToArray();
         }
-        public static Object[] FindObjectsOfType(Type type) {
-            var list = new List<Object>();
-            foreach (var o in Host.SceneObjects(false)) {
-                if (type.IsInstanceOfType(o)) list.Add(o);
-                foreach (var c in o.comps) if (!c.destroyed && type.IsInstanceOfType(c)) list.Add(c);
-            }
-            return list.ToArray();
-        }
     }
 
     public sealed class GameObject : Object
@@ -92,7 +72,6 @@ namespace UnityEngine
         internal bool selfActive = true, isPrefab, dontDestroy;
         string tagName = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
         public GameObject(string name, params Type[] components) : this(name, Array.IndexOf(components ?? new Type[0], typeof(RectTransform)) >= 0) {
             if (components == null) return;
@@ -107,7 +86,6 @@ namespace UnityEngine
             Host.objects.Add(this);
         }
 
-        public GameObject gameObject => this;
         public Transform transform => tr;
         public bool activeSelf => selfActive;
         public bool activeInHierarchy {
@@ -117,10 +95,7 @@ namespace UnityEngine
                 return true;
             }
         }
-        public bool isStatic { get; set; }
         public string tag { get => tagName; set => tagName = value ?? "Untagged"; }
-        public int layer { get; set; }
-        public bool CompareTag(string t) => tagName == t;
         internal bool InScene => !isPrefab && !destroyed;
 
         public void SetActive(bool value) {
@@ -132,29 +107,10 @@ namespace UnityEngine
                 if (after) Host.Activated(this); else Host.Deactivated(this);
             }
         }
-        [Obsolete] public bool active { get => activeInHierarchy; set => SetActive(value); }
 
         public T GetComponent<T>() {
             foreach (var c in comps) if (c is T t) return t;
             return default;
-        }
-        public Component GetComponent(Type type) {
-            foreach (var c in comps) if (type.IsInstanceOfType(c)) return c;
-            return null;
-        }
-        public Component GetComponent(string type) {
-            foreach (var c in comps) if (c.GetType().Name == type) return c;
-            return null;
-        }
-        public T[] GetComponents<T>() {
-            var l = new List<T>();
-            foreach (var c in comps) if (c is T t) l.Add(t);
-            return l.ToArray();
-        }
-        public Component[] GetComponents(Type type) {
-            var l = new List<Component>();
-            foreach (var c in comps) if (type.IsInstanceOfType(c)) l.Add(c);
-            return l.ToArray();
         }
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) {
@@ -162,12 +118,6 @@ namespace UnityEngine
             Collect(this, l, includeInactive, true);
             return l.Count > 0 ? l[0] : default;
         }
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) {
-            var l = new List<Component>();
-            Collect(this, l, includeInactive, true);
-            return l.Find(type.IsInstanceOfType);
-        }
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) {
             var l = new List<T>();
             Collect(this, l, includeInactive, false);
@@ -179,18 +129,6 @@ namespace UnityEngine
             foreach (var ch in g.tr.children)
                 if ((inactive || ch.go.selfActive) && Collect(ch.go, l, inactive, first)) return true;
             return false;
-        }
-        public T GetComponentInParent<T>() {
-            for (var t = tr; t != null; t = t.parentT) {
-                var c = t.go.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
-        }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) {
-            var l = new List<T>();
-            for (var t = tr; t != null; t = t.parentT) l.AddRange(t.go.GetComponents<T>());
-            return l.ToArray();
         }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
@@ -211,7 +149,7 @@ namespace UnityEngine
             if (c is MonoBehaviour mb) Host.behaviours.Add(mb);
         }
         internal static bool NeedsRect(Type t) =>
-            typeof(UI.Graphic).IsAssignableFrom(t) || typeof(UI.Selectable).IsAssignableFrom(t) || typeof(Canvas).IsAssignableFrom(t);
+            typeof(UI.Graphic).IsAssignableFrom(t) || typeof(UI.Selectable).IsAssignableFrom(t);
 
         internal void SwapToRect() {
             var old = tr;
@@ -244,25 +182,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) {
-            foreach (var o in Host.SceneObjects(true)) if (o.tagName == tag) return o;
-            return null;
-        }
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) {
-            var l = new List<GameObject>();
-            foreach (var o in Host.SceneObjects(true)) if (o.tagName == tag) l.Add(o);
-            return l.ToArray();
-        }
-
-        public void SendMessage(string method, object value = null) {
-            foreach (var c in comps.ToArray())
-                if (c is MonoBehaviour mb) Host.CallByName(mb, method, value);
-        }
-        public void BroadcastMessage(string method, object value = null) {
-            SendMessage(method, value);
-            foreach (var ch in tr.children.ToArray()) ch.go.BroadcastMessage(method, value);
-        }
     }
 
     public class Component : Object
@@ -271,21 +190,10 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go?.tr;
         public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; else base.name = value; } }
-        public string tag { get => go.tag; set => go.tag = value; }
-        public bool CompareTag(string t) => go.CompareTag(t);
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
-        public Component[] GetComponents(Type type) => go.GetComponents(type);
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) => go.GetComponentInChildren(type, includeInactive);
         public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => go.GetComponentsInParent<T>(includeInactive);
-        public void SendMessage(string method, object value = null) => go.SendMessage(method, value);
-        public void BroadcastMessage(string method, object value = null) => go.BroadcastMessage(method, value);
     }
 
     public class Behaviour : Component
@@ -316,28 +224,20 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Host.LogException(e.InnerException); return null; }
             return r is IEnumerator e2 ? Host.StartRoutine(this, e2, methodName) : null;
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
         public void StopCoroutine(IEnumerator routine) {
             foreach (var c in Host.coroutines.ToArray()) if (c.owner == this && c.routine == routine) Host.StopRoutine(c);
         }
         public void StopCoroutine(string methodName) {
             foreach (var c in Host.coroutines.ToArray()) if (c.owner == this && c.methodName == methodName) Host.StopRoutine(c);
         }
-        public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == this) Host.StopRoutine(routine); }
         public void StopAllCoroutines() => Host.StopRoutines(this);
 
         public void Invoke(string methodName, float time) => Host.AddInvoke(this, methodName, time, -1f);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Host.AddInvoke(this, methodName, time, repeatRate);
         public void CancelInvoke() => Host.CancelInvokes(this, null);
-        public void CancelInvoke(string methodName) => Host.CancelInvokes(this, methodName);
-        public bool IsInvoking() => Host.invokes.Exists(i => i.owner == this && !i.cancelled);
-        public bool IsInvoking(string methodName) => Host.invokes.Exists(i => i.owner == this && !i.cancelled && i.name == methodName);
-
-        public static void print(object message) => Debug.Log(message);
-        public bool useGUILayout { get; set; } = true;
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
@@ -345,7 +245,6 @@ namespace UnityEngine
         internal Quaternion localRot = Quaternion.identity;
 
         public Transform parent { get => parentT; set => SetParent(value, true); }
-        public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays) {
             if (p == this) return;
             for (var a = p; a != null; a = a.parentT) if (a == this) return;
@@ -380,23 +279,10 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
         public Vector3 lossyScale => parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl);
-        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
+        public Vector3 forward { get => rotation * Vector3.forward; }
         public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
-        public void SetSiblingIndex(int index) {
-            if (parentT == null) return;
-            parentT.children.Remove(this);
-            parentT.children.Insert(Math.Clamp(index, 0, parentT.children.Count), this);
-        }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null, true); }
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         public Transform Find(string path) {
             Transform t = this;
@@ -409,73 +295,36 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string path) => Find(path);
 
         public Vector3 TransformPoint(Vector3 p) {
             var v = localPos + localRot * Vector3.Scale(localScl, p);
             return parentT == null ? v : parentT.TransformPoint(v);
         }
-        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
         public Vector3 InverseTransformPoint(Vector3 p) {
             if (parentT != null) p = parentT.InverseTransformPoint(p);
             var v = Quaternion.Inverse(localRot) * (p - localPos);
             return new Vector3(Div(v.x, localScl.x), Div(v.y, localScl.y), Div(v.z, localScl.z));
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-        public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
 
-        public void Translate(Vector3 v) => Translate(v, Space.Self);
         public void Translate(Vector3 v, Space space) { position += space == Space.Self ? rotation * v : v; }
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-        public void Translate(float x, float y, float z, Space space) => Translate(new Vector3(x, y, z), space);
-        public void Translate(Vector3 v, Transform relativeTo) { position += relativeTo != null ? relativeTo.TransformDirection(v) : v; }
-        public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
         public void Rotate(Vector3 eulers, Space space) => ApplyRotation(Quaternion.Euler(eulers), space);
         public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
-        public void Rotate(float x, float y, float z, Space space) => Rotate(new Vector3(x, y, z), space);
         public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
         public void Rotate(Vector3 axis, float angle, Space space) => ApplyRotation(Quaternion.AngleAxis(angle, axis), space);
         void ApplyRotation(Quaternion q, Space space) {
             if (space == Space.Self) localRotation = localRot * q;
             else rotation = q * rotation;
         }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle) {
-            var q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
-        public void LookAt(Transform target) { if (target != null) LookAt(target.position, Vector3.up); }
-        public void LookAt(Vector3 target) => LookAt(target, Vector3.up);
-        public void LookAt(Vector3 target, Vector3 worldUp) {
-            var d = target - position;
-            if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d, worldUp);
-        }
     }
 
     public sealed class RectTransform : Transform
     {
-        internal Vector2 anchorMinV = new Vector2(0.5f, 0.5f), anchorMaxV = new Vector2(0.5f, 0.5f), pivotV = new Vector2(0.5f, 0.5f);
+        internal Vector2 anchorMinV = new Vector2(0.5f, 0.5f), pivotV = new Vector2(0.5f, 0.5f);
         internal Vector2 sizeDeltaV = new Vector2(100, 100);
         public Vector2 anchoredPosition { get => new Vector2(localPos.x, localPos.y); set => localPos = new Vector3(value.x, value.y, localPos.z); }
-        public Vector3 anchoredPosition3D { get => localPos; set => localPos = value; }
         public Vector2 sizeDelta { get => sizeDeltaV; set => sizeDeltaV = value; }
         public Vector2 anchorMin { get => anchorMinV; set => anchorMinV = value; }
-        public Vector2 anchorMax { get => anchorMaxV; set => anchorMaxV = value; }
-        public Vector2 pivot { get => pivotV; set => pivotV = value; }
         public Rect rect => new Rect(-pivotV.x * sizeDeltaV.x, -pivotV.y * sizeDeltaV.y, sizeDeltaV.x, sizeDeltaV.y);
-        public Vector2 offsetMin {
-            get => anchoredPosition - Vector2.Scale(sizeDeltaV, pivotV);
-            set { var d = value - offsetMin; sizeDeltaV -= d; anchoredPosition += Vector2.Scale(d, Vector2.one - pivotV); }
-        }
-        public Vector2 offsetMax {
-            get => anchoredPosition + Vector2.Scale(sizeDeltaV, Vector2.one - pivotV);
-            set { var d = value - offsetMax; sizeDeltaV += d; anchoredPosition += Vector2.Scale(d, pivotV); }
-        }
-        public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size) {
-            if (axis == Axis.Horizontal) sizeDeltaV.x = size; else sizeDeltaV.y = size;
-        }
-        public enum Axis { Horizontal, Vertical }
     }
 
     // Makes clones of game objects (whole hierarchies) and of plain assets.
@@ -516,12 +365,12 @@ namespace UnityEngine
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map) {
             var go = new GameObject(src.name, src.tr is RectTransform);
             map[src] = go; map[src.tr] = go.tr;
-            go.selfActive = src.selfActive; go.tag = src.tag; go.layer = src.layer;
+            go.selfActive = src.selfActive; go.tag = src.tag;
             var t = go.tr; var st = src.tr;
             t.localPos = st.localPos; t.localRot = st.localRot; t.localScl = st.localScl;
             if (st is RectTransform sr) {
                 var r = (RectTransform)t;
-                r.anchorMinV = sr.anchorMinV; r.anchorMaxV = sr.anchorMaxV; r.pivotV = sr.pivotV; r.sizeDeltaV = sr.sizeDeltaV;
+                r.anchorMinV = sr.anchorMinV; r.pivotV = sr.pivotV; r.sizeDeltaV = sr.sizeDeltaV;
             }
             foreach (var c in src.comps) {
                 if (c is Transform || c.destroyed) continue;

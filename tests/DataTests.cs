@@ -96,28 +96,11 @@ public class DataTests
         Assert.Equal(new[] { "a", "b" }, Social.reported);
     }
 
-    [Fact]
-    public void AnEndlessRunKeepsItsBestScoreByLayout()
+    /// <summary>An endless race on that layout that crashes with a score of 500.</summary>
+    static void CrashWithScore500(LaneType laneType)
     {
-        // Best scores are kept only where the menu's OnlineSettings lives on.
-        TestGame.Menu();
-        PlayerPrefs.SetInt("tutorialForControls", 0);
         ApplicationController.gameType = GameType.ENDLESS;
-        ApplicationController.laneType = LaneType.FOURLANES;
-        Host.LoadScene(Scenes.Race);
-        Host.Run(2f);
-        GameController.score = 500f;
-        CarController.instance.hasExtraLife = false;
-        GameController.instance.playerMadeCrash();
-        Host.Run(2f);
-        Assert.Equal(500, DataController.instance.highscoreForOneWay);
-        Assert.Equal(0, DataController.instance.highscoreForTwoWay);
-        Assert.False(GameOverController.instance.wrongLaneRowGO.activeSelf);
-        Assert.True(GameOverController.instance.newHighScore.enabled);
-
-        // The same score again on the two-way road is new there; a tie is not.
-        PlayerPrefs.SetInt("highscoreForTwoWay", 500);
-        ApplicationController.laneType = LaneType.TWOLANES;
+        ApplicationController.laneType = laneType;
         Host.LoadScene(Scenes.Race);
         Host.Run(2f);
         GameController.score = 500f;
@@ -125,6 +108,23 @@ public class DataTests
         GameController.instance.playerMadeCrash();
         Host.Run(2f);
         Assert.True(GameOverController.isOpen);
+    }
+
+    [Fact]
+    public void AnEndlessRunKeepsItsBestScoreByLayout()
+    {
+        // Best scores are kept only where the menu's OnlineSettings lives on.
+        TestGame.Menu();
+        PlayerPrefs.SetInt("tutorialForControls", 0);
+        CrashWithScore500(LaneType.FOURLANES);
+        Assert.Equal(500, DataController.instance.highscoreForOneWay);
+        Assert.Equal(0, DataController.instance.highscoreForTwoWay);
+        Assert.False(GameOverController.instance.wrongLaneRowGO.activeSelf);
+        Assert.True(GameOverController.instance.newHighScore.enabled);
+
+        // The same score on the two-way road ties its best, which is not a new one.
+        PlayerPrefs.SetInt("highscoreForTwoWay", 500);
+        CrashWithScore500(LaneType.TWOLANES);
         Assert.True(GameOverController.instance.wrongLaneRowGO.activeSelf);
         Assert.False(GameOverController.instance.newHighScore.enabled);
         TestGame.NoErrors();

@@ -179,9 +179,9 @@ namespace UnityEngine
             return null;
         }
 
-        internal static object Call(MonoBehaviour mb, MethodInfo m, object arg = null) {
+        internal static object Call(MonoBehaviour mb, MethodInfo m) {
             try {
-                var r = m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { arg });
+                var r = m.Invoke(mb, null);
                 if (r is IEnumerator e && mb && mb.go.activeInHierarchy) StartRoutine(mb, e, m.Name);
                 return r;
             } catch (TargetInvocationException e) {

@@ -34,8 +34,8 @@ public class RiseSdk
 // GoKit tween library, small working replacement: tweens a Transform's localPosition linearly in scaled time.
 public class GoTweenConfig
 {
-    internal readonly List<(bool local, Vector3 end, bool relative)> props = new List<(bool, Vector3, bool)>();
-    public GoTweenConfig localPosition(Vector3 endValue, bool isRelative = false) { props.Add((true, endValue, isRelative)); return this; }
+    internal readonly List<(Vector3 end, bool relative)> props = new List<(Vector3, bool)>();
+    public GoTweenConfig localPosition(Vector3 endValue, bool isRelative = false) { props.Add((endValue, isRelative)); return this; }
 }
 
 public class GoTween
@@ -43,13 +43,12 @@ public class GoTween
     public object target { get; internal set; }
     public float duration { get; internal set; }
     public float elapsed { get; internal set; }
-    internal readonly List<(bool local, Vector3 start, Vector3 end)> props = new List<(bool, Vector3, Vector3)>();
+    internal readonly List<(Vector3 start, Vector3 end)> props = new List<(Vector3, Vector3)>();
 
     internal void Apply(float t) {
         if (!(target is Transform tr)) return;
         foreach (var p in props) {
-            var v = Vector3.LerpUnclamped(p.start, p.end, t);
-            if (p.local) tr.localPosition = v; else tr.position = v;
+            tr.localPosition = Vector3.LerpUnclamped(p.start, p.end, t);
         }
     }
 }
@@ -62,8 +61,8 @@ public static class Go
         var tw = new GoTween { target = target, duration = duration };
         if (target is Transform tr && config != null)
             foreach (var p in config.props) {
-                var start = p.local ? tr.localPosition : tr.position;
-                tw.props.Add((p.local, start, p.relative ? start + p.end : p.end));
+                var start = tr.localPosition;
+                tw.props.Add((start, p.relative ? start + p.end : p.end));
             }
         tweens.Add(tw);
         return tw;

@@ -35,8 +35,8 @@ namespace UnityEngine
             return c;
         }
 
-        public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, null, false, position, rotation);
+        public static Object Instantiate(Object original) => Cloner.Clone(original, null, null);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
 
@@ -215,12 +215,11 @@ namespace UnityEngine
         internal bool awake, live, started, destroyCalled;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartRoutine(this, routine, null);
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-        public Coroutine StartCoroutine(string methodName, object value) {
-            var m = Host.FindMethod(GetType(), methodName, value == null ? 0 : 1);
+        public Coroutine StartCoroutine(string methodName) {
+            var m = Host.FindMethod(GetType(), methodName, 0);
             if (m == null) { Console.Error.WriteLine("Coroutine '" + methodName + "' couldn't be started!"); return null; }
             object r;
-            try { r = m.Invoke(this, value == null ? null : new[] { value }); }
+            try { r = m.Invoke(this, null); }
             catch (TargetInvocationException e) { Host.LogException(e.InnerException); return null; }
             return r is IEnumerator e2 ? Host.StartRoutine(this, e2, methodName) : null;
         }
@@ -332,7 +331,7 @@ namespace UnityEngine
     {
         static readonly Assembly stubAsm = typeof(Object).Assembly;
 
-        internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? pos, Quaternion? rot) {
+        internal static Object Clone(Object original, Vector3? pos, Quaternion? rot) {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original is GameObject g ? g : (original as Component)?.gameObject;
             if (src == null) {
@@ -349,14 +348,8 @@ namespace UnityEngine
                     if (kv.Key is Component oc && !(oc is Transform)) CopyFields(oc, (Component)kv.Value, map);
                 root.name = src.name + "(Clone)";
                 Transform t = root.tr;
-                if (parent != null) {
-                    t.parentT = parent; parent.children.Add(t);
-                    if (pos == null && worldStays) {
-                        t.position = src.tr.position; t.rotation = src.tr.rotation;
-                    }
-                }
                 if (pos != null) { t.position = pos.Value; t.rotation = rot.Value; }
-                else if (parent == null) { t.localPos = src.tr.position; t.localRot = src.tr.rotation; t.localScl = src.tr.lossyScale; }
+                else { t.localPos = src.tr.position; t.localRot = src.tr.rotation; t.localScl = src.tr.lossyScale; }
             } finally { Host.deferWake--; }
             if (Host.deferWake == 0 && root.activeInHierarchy) Host.Activated(root);
             return original is GameObject ? root : map[original];

@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-    const string Usage = "commands: wait S | click PATH | axis NAME VALUE | mouse X Y down|up | screen | quit";
+    const string Usage = "commands: wait S | click PATH | axis NAME VALUE | mouse X Y down|up | touch [X Y [X Y]] | screen | quit";
 
     public static void Main()
     {
@@ -45,6 +45,12 @@ public static class Program
                     Host.SetAxis(words[1], Number(words[2]));
                 } else if (command == "mouse" && words.Length == 4) {
                     Host.SetMouse(new Vector3(Number(words[1]), Number(words[2]), 0f), words[3] == "down");
+                } else if (command == "touch" && (words.Length == 1 || words.Length == 3 || words.Length == 5)) {
+                    Vector2[] fingers = new Vector2[words.Length / 2];
+                    for (int i = 0; i < fingers.Length; i++) {
+                        fingers[i] = new Vector2(Number(words[1 + 2 * i]), Number(words[2 + 2 * i]));
+                    }
+                    Host.SetTouches(fingers);
                 } else if (command == "screen") {
                     foreach (string text in Scenes.Screen()) {
                         output.WriteLine(text);

@@ -115,8 +115,8 @@ public static partial class Scenes
             new ModeSelectController.CarModeAndName { nameForKind = "CHOPPER", carPic = Pic("chopper"), enuma = ModeSelectController.CarModeEnum.carThree }
         };
         GameObject car = UI("CarDetail", UI("left", container));
-        Img(car, "Car").sprite = modes.messageForCarMode[0].carPic;
-        Txt(car, "Text", modes.messageForCarMode[0].nameForKind);
+        Img(car, "Car");
+        Txt(car, "Text");
         modes.CarDetail = car.transform;
 
         Btn(container, "next", modes.NextClick, "NEXT");
@@ -177,12 +177,12 @@ public static partial class Scenes
         Btn(go, "back", stages.goBack, "BACK");
 
         stages.customPass = new CustomPass[] {
-            Stage(1, GameType.TIME_ATTACK, LaneType.TWOLANES, Season.Spring, ClimateName.Sunny, PassType.ArriveInTime, 40f, 1000f, 100),
-            Stage(2, GameType.TIME_ATTACK, LaneType.FOURLANES, Season.Summer, ClimateName.Sunny, PassType.TravelingDistanceInTime, 60f, 2000f, 200),
-            Stage(3, GameType.TIME_ATTACK, LaneType.TWOLANES, Season.Autumn, ClimateName.Rain, PassType.OverTakeInAnyTime, 60f, 0f, 300),
-            Stage(4, GameType.TIME_ATTACK, LaneType.FOURLANES, Season.Snow, ClimateName.Snoy, PassType.ContinuousOverTaking, 60f, 0f, 400),
-            Stage(5, GameType.ENDLESS, LaneType.FOURLANES, Season.Summer, ClimateName.Rain, PassType.ArriveInTime, 50f, 1500f, 500),
-            Stage(6, GameType.ENDLESS, LaneType.TWOLANES, Season.Snow, ClimateName.Snoy, PassType.TravelingDistanceInTime, 90f, 3000f, 600)
+            Stage(1, GameType.FREE_RIDE, LaneType.TWOLANES, Season.Spring, ClimateName.Sunny, PassType.ArriveInTime, 40f, 1000f, 100),
+            Stage(2, GameType.FREE_RIDE, LaneType.FOURLANES, Season.Summer, ClimateName.Sunny, PassType.TravelingDistanceInTime, 60f, 2000f, 200),
+            Stage(3, GameType.FREE_RIDE, LaneType.TWOLANES, Season.Autumn, ClimateName.Rain, PassType.OverTakeInAnyTime, 60f, 0f, 300),
+            Stage(4, GameType.FREE_RIDE, LaneType.FOURLANES, Season.Snow, ClimateName.Snoy, PassType.ContinuousOverTaking, 60f, 0f, 400),
+            Stage(5, GameType.FREE_RIDE, LaneType.FOURLANES, Season.Summer, ClimateName.Rain, PassType.ArriveInTime, 50f, 1500f, 500),
+            Stage(6, GameType.FREE_RIDE, LaneType.TWOLANES, Season.Snow, ClimateName.Snoy, PassType.TravelingDistanceInTime, 90f, 3000f, 600)
         };
         stages.customPass[0].everyParts = new float[] { 300f, 600f, 1000f };
         stages.customPass[4].everyParts = new float[] { 500f, 1000f, 1500f };

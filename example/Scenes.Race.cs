@@ -40,8 +40,7 @@ public static partial class Scenes
         GameObject camera = Obj("camera", go);
         camera.tag = "MainCamera";
         controller.cam = camera.AddComponent<Camera>();
-        Animation fire = camera.AddComponent<Animation>();
-        fire.AddClip(new AnimationClip { name = "Fire", length = 1f }, "Fire");
+        camera.AddComponent<Animation>();
         controller.skyboxGO = Obj("Skybox", go);
     }
 

@@ -161,6 +161,11 @@ public static partial class Scenes
         car.shadowGameTransform = Obj("shadow_game", go).transform;
         car.shadowGarageTransform = Obj("shadow_garage", go).transform;
         car.GasNo = Obj("GasNo", go, false);
+        CarTrailFire fire = car.GasNo.AddComponent<CarTrailFire>();
+        fire.animMaterial = new Material { name = "fire" };
+        GameObject partFire = Obj("PartFire", car.GasNo);
+        partFire.AddComponent<Animation>();
+        fire.PartFire = new GameObject[] { partFire };
 
         GameFlareController flares = go.AddComponent<GameFlareController>();
         flares.flares = new GameStopFlare[] {
@@ -176,12 +181,6 @@ public static partial class Scenes
         speedometer.nowCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
         speedometer.roFactor = 200f;
         speedometer.AllFactor = -240f;
-
-        CarTrailFire fire = go.AddComponent<CarTrailFire>();
-        fire.animMaterial = new Material { name = "fire" };
-        GameObject partFire = Obj("PartFire", go);
-        partFire.AddComponent<Animation>();
-        fire.PartFire = new GameObject[] { partFire };
         return go;
     }
 

@@ -146,6 +146,11 @@ public static partial class Scenes
                 lines.Add(PathOf(t.transform) + ": " + t.text);
             }
         }
+        // What the garage camera shows: how far it stands from the bike and where it looks from.
+        GarageCameraController garage = UnityEngine.Object.FindObjectOfType<GarageCameraController>();
+        if (garage != null && garage.canMove) {
+            lines.Add(PathOf(garage.transform) + ": " + garage.distance.ToString("0.0") + " M AT " + garage.transform.eulerAngles.y.ToString("0") + " DEG");
+        }
         return lines;
     }
 

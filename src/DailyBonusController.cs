@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The daily bonus panel, shown when the menu opens; leaving the mode menu or starting a stage closes it.
+/// The daily bonus panel, shown when the menu opens; its CLOSE, the mode menu's GARAGE and a stage's
+/// START close it (NEXT leaves it open).
 /// </summary>
 public class DailyBonusController : MonoBehaviour {
 	public GameObject containerGO;

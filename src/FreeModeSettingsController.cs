@@ -27,8 +27,12 @@ public class FreeModeSettingsController : MonoBehaviour {
 		instance.container.SetActive(true);
 	}
 
+	/// <summary>Hides the panel; a career stage has no panel to wait for, so its run starts here.</summary>
 	public void hide() {
 		container.SetActive(false);
+		if (ApplicationController.isPreferences) {
+			GameController.instance.freeModeSettingsCompleted(speedSlider.value, densitySlider.value);
+		}
 	}
 
 	/// <summary>The sliders' values as the panel shows them: speed in km/h, density in percent.</summary>

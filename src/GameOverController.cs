@@ -86,10 +86,10 @@ public class GameOverController : MonoBehaviour {
 		// Must run before addCoins below, because it computes totalCoins.
 		prepareValues();
 
-		// The count-up in Update runs for 1.3 seconds from here; the last row starts at 0.8 s and
-		// needs 0.5 s, ending at 1.3 s.
+		// The count-up in Update runs for 1.5 seconds from here; the last row starts at 0.8 s and
+		// needs 0.5 s, ending at 1.3 s, so the frames after that show every row at its value.
 		coinAnimationStartTime = Time.time;
-		coinAnimationEndTime = Time.time + 1.3f;
+		coinAnimationEndTime = Time.time + 1.5f;
 
 		container.SetActive(true);
 		container.transform.Find ("Buttons/double").gameObject.SetActive (true);

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public class GarageController : MonoBehaviour {
 	public delegate void bottomMenuExpandedHandler(bool isExpanded);
 	public static event bottomMenuExpandedHandler bottomMenuExpanded;
-	// Set while the car list is being dragged, so the garage camera does not orbit with it.
+	// The garage camera does not orbit while this is set; nothing in the menu sets it.
 	public static bool isScrollerDragging;
 
 	public GameObject containerGO;

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -9,5 +10,16 @@ public class MenuController : MonoBehaviour {
 
 	void Awake() {
 		menuState = MenuState.MODESELECT;
+	}
+
+	/// <summary>
+	/// Once every Start has run (ModeSelectController's may go on to the career stages), a mode
+	/// screen still open shows the chosen car and the mode's detail.
+	/// </summary>
+	IEnumerator Start() {
+		yield return new WaitForEndOfFrame();
+		if (ModeSelectController.instance.containerGO.activeSelf) {
+			ModeSelectController.instance.display();
+		}
 	}
 }

@@ -62,10 +62,14 @@ namespace UnityEngine
         internal static Vector3 mousePos, accel;
         internal static bool mouseHeld, mousePrev, mouseDown;
         internal static Touch[] touchList = new Touch[0];
+        internal static bool touchesMoved;
 
         internal static void BeginFrame() {
             mouseDown = mouseHeld && !mousePrev;
             mousePrev = mouseHeld;
+            // A finger's move shows in the first frame after it was set; later frames it rests.
+            if (!touchesMoved) for (int i = 0; i < touchList.Length; i++) touchList[i].deltaPosition = Vector2.zero;
+            touchesMoved = false;
         }
         internal static void Reset() {
             axes.Clear(); mousePos = Vector3.zero; accel = Vector3.zero;
@@ -171,24 +175,19 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public int playCount, stopCount;
+        public int playCount;
         public void Play() => Play(true);
         public void Play(bool withChildren) { Each(withChildren, p => { p.playCount++; }); }
-        public void Stop(bool withChildren) { Each(withChildren, p => { p.stopCount++; }); }
+        public void Stop(bool withChildren) { }
         void Each(bool withChildren, Action<ParticleSystem> a) {
             if (!withChildren) { a(this); return; }
             foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) a(p);
         }
     }
 
-    public class AnimationClip : Object { public float length; }
-
     public class AnimationState
     {
-        public string name;
-        public float normalizedTime, time, length, weight;
-        public bool enabled;
-        public AnimationClip clip;
+        public float normalizedTime;
     }
 
     public class Animation : Behaviour
@@ -200,16 +199,14 @@ namespace UnityEngine
         public AnimationState this[string name] {
             get {
                 states ??= new Dictionary<string, AnimationState>();
-                if (!states.TryGetValue(name, out var s)) states[name] = s = new AnimationState { name = name };
+                if (!states.TryGetValue(name, out var s)) states[name] = s = new AnimationState();
                 return s;
             }
         }
-        public void AddClip(AnimationClip c, string name) { var s = this[name]; s.clip = c; s.length = c != null ? c.length : 0; }
         public bool Play() => Play(lastPlayed ?? "");
         public bool Play(string name) {
             if (name == null) return false;
-            var s = this[name];
-            s.enabled = true; s.time = 0; s.normalizedTime = 0; s.weight = 1;
+            this[name].normalizedTime = 0;
             lastPlayed = name;
             playCount++;
             return true;
@@ -224,9 +221,8 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public float length;
-        public int samples, channels = 1, frequency = 44100;
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency, length = (float)lengthSamples / Math.Max(1, frequency) };
+            new AudioClip { name = name, length = (float)lengthSamples / Math.Max(1, frequency) };
     }
 
     public class AudioSource : Behaviour

@@ -133,6 +133,15 @@ namespace UnityEngine
         public static void SetMouse(Vector3 position, bool down) { Input.mousePos = position; Input.mouseHeld = down; }
         public static void SetAcceleration(Vector3 a) { Input.accel = a; }
 
+        /// <summary>The fingers down, a position each (none lifts them); each moves by its distance from the last set.</summary>
+        public static void SetTouches(params Vector2[] positions) {
+            var touches = new Touch[positions.Length];
+            for (int i = 0; i < positions.Length; i++)
+                touches[i] = new Touch { position = positions[i], deltaPosition = i < Input.touchList.Length ? positions[i] - Input.touchList[i].position : Vector2.zero };
+            Input.touchList = touches;
+            Input.touchesMoved = true;
+        }
+
         public static void Reset() {
             foreach (var go in objects) { go.destroyed = true; foreach (var c in go.comps) c.destroyed = true; }
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear();
@@ -149,7 +158,6 @@ namespace UnityEngine
             RenderSettings.fog = false;
             Go.Reset();
             RiseSdk.instance = null;
-            Advertisements.Advertisement.Reset();
         }
 
         // ---- lifecycle ----

@@ -5,16 +5,10 @@ using UnityEngine;
 
 namespace UnityEngine.Advertisements
 {
-    // Ad service, plain stand-in: it never has an ad ready.
+    // Ad service, plain stand-in: nothing to set up, and it never has an ad ready.
     public static class Advertisement
     {
-        public static string gameId { get; private set; }
-        public static bool testMode { get; private set; }
-        public static bool isInitialized { get; private set; }
-        public static void Initialize(string gameId, bool testMode) {
-            Advertisement.gameId = gameId; Advertisement.testMode = testMode; isInitialized = true;
-        }
-        internal static void Reset() { gameId = null; testMode = false; isInitialized = false; }
+        public static void Initialize(string gameId, bool testMode) { }
     }
 }
 

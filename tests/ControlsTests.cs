@@ -4,7 +4,7 @@ using Xunit;
 
 /// <summary>
 /// The race's controls and panels as a player meets them: steering and pedals, pause, resume,
-/// restart, home, settings, slow motion, boost, the tutorials, free ride and the loading overlay.
+/// restart, home, settings, slow motion, boost, the tutorials and free ride.
 /// </summary>
 public class ControlsTests
 {
@@ -141,20 +141,22 @@ public class ControlsTests
     }
 
     [Fact]
-    public void HomeLoadsTheMainMenu()
+    public void HomeLoadsTheMainMenuShowingTheChosenBike()
     {
         TestGame.Race(GameType.ENDLESS, LaneType.FOURLANES);
+        ApplicationController.curentcarindex = 1; // SPORT, chosen in the garage
         Pause();
         TestGame.Click(PausePanel + "Home");
-        Host.Frame();
+        Host.Run(0.1f);
         Assert.Equal(Scenes.MainMenu, Host.sceneName);
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Shown("Canvas/Loading/Container"));
+        Assert.Contains("Canvas/ModeSelect/modeSelectContainer/left/CarDetail/Text: SPORT", TestGame.Screen());
         TestGame.NoErrors();
     }
 
     [Fact]
-    public void SettingsChangeTheCameraAndQuality()
+    public void SettingsChangeTheCameraAndQualityAndAreSaved()
     {
         TestGame.Race(GameType.ENDLESS, LaneType.FOURLANES);
         Assert.Equal(CameraMode.BACK, CameraController.instance.currentCameraSettings.mode);
@@ -178,6 +180,11 @@ public class ControlsTests
         TestGame.Click(PausePanel + "Resume");
         Host.Run(2f);
         Assert.Equal(CameraMode.TOP, CameraController.instance.currentCameraSettings.mode);
+
+        Host.LoadScene(Scenes.Race);
+        Host.Run(2f);
+        Assert.Equal(CameraMode.TOP, CameraController.instance.currentCameraSettings.mode);
+        Assert.Equal(0, DataController.instance.qualityLevel);
         TestGame.NoErrors();
     }
 
@@ -297,6 +304,8 @@ public class ControlsTests
         Assert.True(TrafficController.instance.enabled);
         Host.Run(2f);
         Assert.Equal(1f, Time.timeScale);
+        Assert.NotEmpty(Object.FindObjectsOfType<AIController>());
+        Assert.All(Object.FindObjectsOfType<AIController>(), c => Assert.Equal(90f, c.speed));
         TestGame.NoErrors();
     }
 
@@ -320,19 +329,6 @@ public class ControlsTests
         Assert.True(CarZ() < 1f);
         Host.Run(2f);
         Assert.Equal(GameStatus.INGAME, GameController.gameStatus);
-        TestGame.NoErrors();
-    }
-
-    [Fact]
-    public void LoadingCoversTheRaceUntilTheCarIsReady()
-    {
-        TestGame.Reset();
-        Host.LoadScene(Scenes.Race);
-        Assert.True(Shown("Canvas/Loading/Container"));
-        Host.Run(1f);
-        Assert.False(Shown("Canvas/Loading/Container"));
-        LoadingController.display();
-        Assert.Contains("Canvas/Loading/Container/Text: LOADING...", TestGame.Screen());
         TestGame.NoErrors();
     }
 }

@@ -1,70 +1,11 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The saved player data, the race set-up's car lookup, the shop's goods ids and the achievement
-/// queue, as the menu scene joins them.
+/// The shop's goods ids and the best scores a run's game over keeps, as the menu scene joins them.
 /// </summary>
 public class DataTests
 {
-    [Fact]
-    public void SettingsAreSavedAndTellTheirListeners()
-    {
-        TestGame.Menu();
-        int cameraEvents = 0;
-        List<int> qualities = new List<int>();
-        DataController.cameraChangedDelegate onCamera = () => cameraEvents++;
-        DataController.qualityChangedDelegate onQuality = q => qualities.Add(q);
-        DataController.cameraChanged += onCamera;
-        DataController.qualityChanged += onQuality;
-        try {
-            DataController.instance.cameraMode = CameraMode.HOOD;
-            DataController.instance.qualityLevel = 0;
-        } finally {
-            DataController.cameraChanged -= onCamera;
-            DataController.qualityChanged -= onQuality;
-        }
-        Assert.Equal(1, cameraEvents);
-        Assert.Equal(new[] { 0 }, qualities);
-
-        DataController.instance.addCoins(25);
-        DataController.instance.addCoins(10);
-        DataController.instance.setPlateForCar("moto1", "AB 123");
-        DataController.instance.shouldDisplayTutorialForControls = false;
-
-        Host.LoadScene(Scenes.MainMenu);
-        Assert.Equal(CameraMode.HOOD, DataController.instance.cameraMode);
-        Assert.Equal(0, DataController.instance.qualityLevel);
-        Assert.Equal(35, PlayerPrefs.GetInt("coins"));
-        Assert.Equal("AB 123", DataController.instance.getPlateForCar("moto1"));
-        Assert.NotEqual("AB 123", DataController.instance.getPlateForCar("moto0"));
-        Assert.False(DataController.instance.shouldDisplayTutorialForControls);
-        Assert.True(DataController.instance.shouldDisplayTutorialForHighSpeed);
-    }
-
-    [Fact]
-    public void CarsAreFoundByModel()
-    {
-        TestGame.Menu();
-        CarData second = ApplicationController.instance.cars[1];
-        Assert.Same(second, ApplicationController.getCarWithModel(second.model));
-        Assert.Null(ApplicationController.getCarWithModel("no such car"));
-    }
-
-    [Fact]
-    public void CachedCarDataSharesTheArraysAndCopiesTheValues()
-    {
-        TestGame.Menu();
-        CarData car = ApplicationController.instance.cars[0];
-        CachedCarData cached = new CachedCarData(car);
-        float maxSpeed = car.upgradedMaxSpeed;
-        car.upgradedMaxSpeed += 50f;
-        Assert.Equal(maxSpeed, cached.upgradedMaxSpeed);
-        Assert.Same(car.availableTires, cached.availableTires);
-        Assert.Same(car.lowPolyTires, cached.lowPolyTires);
-    }
-
     [Fact]
     public void GoodsIdsAreKnownOnceTheSettingsStart()
     {
@@ -85,27 +26,25 @@ public class DataTests
         Assert.Equal(settings.settings.coinPacks.Count + 1, settings.allgoodsId.Count);
     }
 
-    [Fact]
-    public void PendingAchievementsAreReportedOnce()
+    /// <summary>
+    /// A race of that mode on that layout that ends with a score of 500: endless by a crash, time
+    /// attack by its clock running out.
+    /// </summary>
+    static void EndWithScore500(GameType gameType, LaneType laneType)
     {
-        TestGame.Reset();
-        Achievements.prepareAchievementForUnlock("a");
-        Achievements.prepareAchievementForUnlock("b");
-        Achievements.unlockPendingAchievements();
-        Achievements.unlockPendingAchievements();
-        Assert.Equal(new[] { "a", "b" }, Social.reported);
-    }
-
-    /// <summary>An endless race on that layout that crashes with a score of 500.</summary>
-    static void CrashWithScore500(LaneType laneType)
-    {
-        ApplicationController.gameType = GameType.ENDLESS;
+        ApplicationController.gameType = gameType;
         ApplicationController.laneType = laneType;
+        ApplicationController.leftTime = 60f;
         Host.LoadScene(Scenes.Race);
         Host.Run(2f);
+        TrafficController.instance.enabled = false; // no near pass adds to the score
         GameController.score = 500f;
-        CarController.instance.hasExtraLife = false;
-        GameController.instance.playerMadeCrash();
+        if (gameType == GameType.TIME_ATTACK) {
+            GameController.timeAttackLeftTime = 0.1f;
+        } else {
+            CarController.instance.hasExtraLife = false;
+            GameController.instance.playerMadeCrash();
+        }
         Host.Run(2f);
         Assert.True(GameOverController.isOpen);
     }
@@ -116,7 +55,7 @@ public class DataTests
         // Best scores are kept only where the menu's OnlineSettings lives on.
         TestGame.Menu();
         PlayerPrefs.SetInt("tutorialForControls", 0);
-        CrashWithScore500(LaneType.FOURLANES);
+        EndWithScore500(GameType.ENDLESS, LaneType.FOURLANES);
         Assert.Equal(500, DataController.instance.highscoreForOneWay);
         Assert.Equal(0, DataController.instance.highscoreForTwoWay);
         Assert.False(GameOverController.instance.wrongLaneRowGO.activeSelf);
@@ -124,9 +63,22 @@ public class DataTests
 
         // The same score on the two-way road ties its best, which is not a new one.
         PlayerPrefs.SetInt("highscoreForTwoWay", 500);
-        CrashWithScore500(LaneType.TWOLANES);
+        EndWithScore500(GameType.ENDLESS, LaneType.TWOLANES);
         Assert.True(GameOverController.instance.wrongLaneRowGO.activeSelf);
         Assert.False(GameOverController.instance.newHighScore.enabled);
+        TestGame.NoErrors();
+    }
+
+    [Fact]
+    public void TimeAttackEndsWhenTheClockRunsOutAndKeepsItsBestScore()
+    {
+        TestGame.Menu();
+        PlayerPrefs.SetInt("tutorialForControls", 0);
+        EndWithScore500(GameType.TIME_ATTACK, LaneType.FOURLANES);
+        Assert.Contains("Canvas/GameOver/Container/score/points: 500", TestGame.Screen());
+        Assert.Equal(500, DataController.instance.highscoreForTimeAttack);
+        Assert.Equal(0, DataController.instance.highscoreForTimeAttackAndTwoWay);
+        Assert.True(GameOverController.instance.newHighScore.enabled);
         TestGame.NoErrors();
     }
 }

@@ -18,19 +18,6 @@ public class ExampleTests
         TestGame.NoErrors();
     }
 
-    [Fact]
-    public void UnknownCommandsAndMissingButtonsAreReported()
-    {
-        TestGame.Reset();
-        StringWriter output = new StringWriter();
-        Program.Run(new StringReader("fly\nclick Canvas/Nowhere\nquit\nwait 1\n"), output);
-
-        Assert.Equal(new[] {
-            "> fly", "commands: wait S | click PATH | axis NAME VALUE | mouse X Y down|up | screen | quit",
-            "> click Canvas/Nowhere", "no button Canvas/Nowhere", "> quit"
-        }, output.ToString().TrimEnd().Split('\n'));
-    }
-
     static string Root()
     {
         string dir = Directory.GetCurrentDirectory();

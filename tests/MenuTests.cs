@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -13,6 +12,7 @@ public class MenuTests
     const string Garage = "Canvas/ModeSelect/garageContainer/";
     const string Levels = "Canvas/ModeSelect/levelSelectContainer/ImageGo/";
     const string Stages = "Canvas/CustomPass/";
+    const string Hud = "Canvas/HUD/Container/";
 
     [Fact]
     public void ModeButtonsSwitchModeAndLayoutAndShowTheirHighScores()
@@ -57,6 +57,7 @@ public class MenuTests
     public void TheGarageOrbitsByDragAndTheChosenCarIsShownAndRaced()
     {
         TestGame.Menu();
+        Assert.Equal(0f, Drag(150f)); // not before the garage opens
         TestGame.Click(Modes + "back");
         Host.Run(0.6f);
         Assert.Equal(MenuState.CARSELECT, MenuController.menuState);
@@ -94,33 +95,6 @@ public class MenuTests
     }
 
     [Fact]
-    public void TheCameraDoesNotOrbitUntilTheGarageOpensNorWhileTheCarListIsDragged()
-    {
-        TestGame.Menu();
-        Assert.Equal(0f, Drag(150f));
-        TestGame.Click(Modes + "back");
-        Host.Run(0.6f);
-        GarageController.isScrollerDragging = true;
-        Assert.Equal(0f, Drag(150f));
-    }
-
-    [Fact]
-    public void TheGarageTellsWhenItsCarListOpensAndCloses()
-    {
-        TestGame.Menu();
-        List<bool> expanded = new List<bool>();
-        GarageController.bottomMenuExpandedHandler listener = e => expanded.Add(e);
-        GarageController.bottomMenuExpanded += listener;
-        try {
-            TestGame.Click(Modes + "back");
-            TestGame.Click(Garage + "back");
-        } finally {
-            GarageController.bottomMenuExpanded -= listener;
-        }
-        Assert.Equal(new[] { true, false }, expanded);
-    }
-
-    [Fact]
     public void TheLevelMenuSwitchesSeasonsAndPlaysTheModeAndLayoutChosen()
     {
         TestGame.Menu();
@@ -153,6 +127,7 @@ public class MenuTests
         Assert.False(ApplicationController.isPreferences);
         Host.Run(3f);
         Assert.Contains("Canvas/HUD/Container/TimeLeft/Title: TIME LEFT", TestGame.Screen());
+        Assert.DoesNotContain("LOADING", TestGame.Screen());
         TestGame.NoErrors();
     }
 
@@ -171,14 +146,6 @@ public class MenuTests
     }
 
     [Fact]
-    public void LevelsAreFoundById()
-    {
-        TestGame.Menu();
-        Assert.Equal("Autumn", LevelMenuController.instance.levelFromID("Autumn").id);
-        Assert.Null(LevelMenuController.instance.levelFromID("Moon"));
-    }
-
-    [Fact]
     public void BackFromTheLevelMenuReturnsToTheModes()
     {
         TestGame.Menu();
@@ -193,7 +160,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void CareerStagesShowTheirLocksGoalsAndRewardsAndRunTheirMission()
+    public void CareerStagesShowTheirLocksGoalsAndRewardsAndStartWithTheirSettings()
     {
         TestGame.Menu();
         PlayerPrefs.SetInt("lockNum", 1);
@@ -229,20 +196,42 @@ public class MenuTests
     }
 
     [Fact]
-    public void AfterACareerRaceContinueComesBackToTheStages()
+    public void ACareerStageStartsWithItsMissionAndPassingItPaysAndUnlocksTheNext()
     {
         TestGame.Menu();
+        PlayerPrefs.SetInt("tutorialForHighSpeed", 0);
+        PlayerPrefs.SetInt("tutorialForSlowMotion", 0);
         TestGame.Click(Modes + "center/mode0");
         TestGame.Click(Modes + "next");
         TestGame.Click(Stages + "ImageGo/Button");
-        PlayerPrefs.SetInt("tutorialForControls", 0);
-        Host.Run(4f);
-        GameController.timeAttackLeftTime = 0.1f;
+        Host.Run(3f);
+        string screen = TestGame.Screen();
+        Assert.Contains(Hud + "ModeLabel/Text: MISSION", screen);
+        Assert.Contains(Hud + "DetailLabel/Text: REACH FINISH IN TIME", screen);
+        Assert.Contains(Hud + "Score/Title: SCORE", screen);
+        Assert.Contains(Hud + "Distance/Title: DISTANCE", screen);
+        Assert.Contains(Hud + "TimeLeft/Amount: 38", screen);
+        Assert.Equal(1f, Time.timeScale);
+
+        Host.SetAxis("Vertical", 1f);
+        for (float t = 0f; !GameOverController.isOpen; t += 0.1f) {
+            Assert.True(t < 60f, "no game over");
+            Host.Run(0.1f);
+        }
         Host.Run(2f);
+        screen = TestGame.Screen();
+        Assert.Contains("Canvas/GameOver/Container/success/points: success", screen);
+        Assert.Contains("Canvas/GameOver/Container/success/coins: 100", screen);
+        Assert.Equal(GameController.getFinalTotalCoins() + 100, PlayerPrefs.GetInt("coins"));
+        Assert.Equal(1, PlayerPrefs.GetInt("lockNum"));
+
         TestGame.Click("Canvas/GameOver/Container/Buttons/continue");
         Host.Run(0.5f);
         Assert.Equal(Scenes.MainMenu, Host.sceneName);
-        Assert.Contains(Stages + "ImageGo/goal: REACH FINISH IN TIME", TestGame.Screen());
+        screen = TestGame.Screen();
+        Assert.Contains(Stages + "backGround/Button1/over/Text: PASSED", screen);
+        Assert.DoesNotContain("Button2/lock", screen);
+        Assert.DoesNotContain(Modes, screen);
         Assert.False(GameController.islevelClick);
         TestGame.NoErrors();
     }

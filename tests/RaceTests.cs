@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -44,35 +45,28 @@ public class RaceTests
     }
 
     [Fact]
-    public void TrafficComesInTheLanesAndTheLeftSideComesTheOtherWayOnTwoLanes()
+    public void TrafficComesInTheLanesAndOnlyTheTwoLaneRoadsLeftSideComesTheOtherWay()
     {
-        TestGame.Race(GameType.ENDLESS, LaneType.TWOLANES);
-        Host.Run(1f);
-        AIController[] cars = Traffic();
-        Assert.NotEmpty(cars);
-        float[] z = cars.Select(c => c.transform.position.z).ToArray();
-        Host.Frame();
-        float playerZ = Car.transform.position.z;
-        for (int i = 0; i < cars.Length; i++) {
-            float x = cars[i].transform.position.x;
-            Assert.Contains(x, new[] { -6f, -2f, 2f, 6f });
-            Assert.Equal(x > 0f, cars[i].isSameDirection);
-            Assert.Equal(x > 0f, cars[i].transform.position.z > z[i]);
-            Assert.InRange(cars[i].transform.position.z, playerZ - 20f, playerZ + 300f);
-            Assert.InRange(cars[i].speed, 40f, 70f);
+        foreach (LaneType layout in new[] { LaneType.TWOLANES, LaneType.FOURLANES }) {
+            TestGame.Race(GameType.ENDLESS, layout);
+            Host.Run(4f);
+            AIController[] cars = Traffic();
+            Assert.Contains(cars, c => c.transform.position.x < 0f);
+            float[] z = cars.Select(c => c.transform.position.z).ToArray();
+            Host.Frame();
+            float playerZ = Car.transform.position.z;
+            for (int i = 0; i < cars.Length; i++) {
+                float x = cars[i].transform.position.x;
+                bool playersWay = x > 0f || layout == LaneType.FOURLANES;
+                Assert.Contains(x, new[] { -6f, -2f, 2f, 6f });
+                Assert.Equal(playersWay, cars[i].isSameDirection);
+                Assert.Equal(playersWay, cars[i].transform.position.z > z[i]);
+                Assert.InRange(cars[i].transform.position.z, playerZ - 20f, playerZ + 300f);
+                Assert.InRange(cars[i].speed, 40f, 70f);
+            }
+            Assert.True(cars.Length <= TrafficController.instance.maxAICount);
         }
-        Assert.True(cars.Length <= TrafficController.instance.maxAICount);
         TestGame.NoErrors();
-    }
-
-    [Fact]
-    public void OnFourLanesAllTrafficGoesThePlayersWay()
-    {
-        TestGame.Race(GameType.ENDLESS, LaneType.FOURLANES);
-        Host.Run(4f);
-        AIController[] cars = Traffic();
-        Assert.Contains(cars, c => c.transform.position.x < 0f);
-        Assert.All(cars, c => Assert.True(c.isSameDirection));
     }
 
     [Fact]
@@ -94,16 +88,6 @@ public class RaceTests
         traffic.resetTraffic();
         Host.Frame();
         Assert.Empty(Traffic());
-    }
-
-    [Fact]
-    public void FreeRideTrafficDrivesAtTheChosenSpeed()
-    {
-        TestGame.Race(GameType.FREE_RIDE, LaneType.FOURLANES);
-        TestGame.Click("Canvas/FreeRide/Container/Done");
-        Host.Run(2f);
-        Assert.NotEmpty(Traffic());
-        Assert.All(Traffic(), c => Assert.Equal(60f, c.speed));
     }
 
     [Fact]
@@ -154,6 +138,7 @@ public class RaceTests
         Car.currentSpeed = 60f;
         AIController ai = Place(0f, 4f, 50f);
         RunUntil(() => GameController.carStatus == CarStatus.SMALL_HIT);
+        Assert.Equal(ai.transform.position.z - 3.2f, Car.transform.position.z, 2); // held behind it
         Assert.InRange(Car.currentSpeed, 44.5f, 45.5f); // the AI's 50 less half the closing ~10
         Assert.True(ai.isCrashed);
         Assert.All(ai.stopRenderers, r => Assert.True(r.enabled));
@@ -166,23 +151,33 @@ public class RaceTests
     }
 
     [Fact]
-    public void ACrashEndsTheRunInTheGameOverScreenWithItsCoins()
+    public void AHeadOnTouchIsACrashThatEndsTheRunInTheGameOverScreen()
     {
         TestGame.Race(GameType.ENDLESS, LaneType.TWOLANES);
         NoTraffic();
-        Car.currentSpeed = 60f;
-        AIController ai = Place(0f, 8f, 50f, false);
-        RunUntil(() => GameController.crashCount == 1);
+        GameController.score = 12000f; // earns the 10,000-point achievement
+        GameController.finalWrongLaneDuration = 20f;
+        Car.currentSpeed = 30f;
+        AIController ai = Place(-1.3f, 0f, 5f, false); // beside, closing at 35 - but head-on
+        Host.Frame();
+        Assert.Equal(1, GameController.crashCount);
         ParticleSystem particle = UnityEngine.Object.FindObjectsOfType<ParticleSystem>().Single(p => p.name == "crashParticle(Clone)");
         Assert.Equal(1, particle.playCount);
-        Assert.InRange(particle.transform.position.z, ai.transform.position.z - 2f, Car.transform.position.z + 1.2f);
-        Assert.Equal(0f, particle.transform.position.x, 1);
+        Assert.InRange(particle.transform.position.x, -1.3f, 0f);
 
         Host.Run(3f);
         Assert.True(GameOverController.isOpen);
         string screen = TestGame.Screen();
         Assert.Contains("Canvas/GameOver/Container/Title: GAME OVER", screen);
-        Assert.Contains("Canvas/GameOver/Container/total/coins: +" + GameController.getFinalTotalCoins(), screen);
+        // Every row has counted up to its value, and the rows make the total credited.
+        int rows = new[] { "score", "distance", "nearpass", "highspeed", "wronglane" }
+            .Sum(row => int.Parse(Regex.Match(screen, "/" + row + "/coins: \\+(\\d+)").Groups[1].Value));
+        Assert.Equal(80, GameController.getFinalWrongLaneCoins());
+        Assert.Equal(GameController.getFinalTotalCoins(), rows);
+        Assert.Contains("Canvas/GameOver/Container/total/coins: +" + rows, screen);
+        Assert.Equal(rows, PlayerPrefs.GetInt("coins"));
+        Assert.Equal(new[] { "<ACHIEVEMENT_ID_SHOOTER>" }, Social.reported);
+        Assert.Equal(new[] { "ShowAd:passlevel", "CloseBanner" }, RiseSdk.Instance.calls);
         TestGame.NoErrors();
     }
 
@@ -209,20 +204,12 @@ public class RaceTests
     [Fact]
     public void ContactSideIsTheSideTouched()
     {
-        // FRONT: the AI ahead; the player is held behind it.
+        // BACK: the AI behind, faster; it drops to the player's speed less 2. (FRONT: the slow
+        // touch from behind.)
         TestGame.Race(GameType.ENDLESS, LaneType.FOURLANES);
         NoTraffic();
         Car.currentSpeed = 60f;
-        AIController ai = Place(0f, 3.1f, 50f);
-        Host.Frame();
-        Assert.Equal(CarStatus.SMALL_HIT, GameController.carStatus);
-        Assert.Equal(ai.transform.position.z - 3.2f, Car.transform.position.z, 2);
-
-        // BACK: the AI behind, faster; it drops to the player's speed less 2.
-        TestGame.Race(GameType.ENDLESS, LaneType.FOURLANES);
-        NoTraffic();
-        Car.currentSpeed = 60f;
-        ai = Place(0f, -3.1f, 70f);
+        AIController ai = Place(0f, -3.1f, 70f);
         Host.Frame();
         Assert.Equal(CarStatus.SMALL_HIT, GameController.carStatus);
         Assert.Equal(Car.currentSpeed - 2f, ai.speed, 1);
@@ -245,17 +232,6 @@ public class RaceTests
         }
         Assert.Equal(0, GameController.crashCount);
         TestGame.NoErrors();
-    }
-
-    [Fact]
-    public void AHeadOnTouchIsAlwaysACrash()
-    {
-        TestGame.Race(GameType.ENDLESS, LaneType.TWOLANES);
-        NoTraffic();
-        Car.currentSpeed = 30f;
-        Place(-1.3f, 0f, 5f, false); // beside, closing at 35 - but head-on
-        Host.Frame();
-        Assert.Equal(1, GameController.crashCount);
     }
 
     [Fact]
@@ -382,12 +358,44 @@ public class RaceTests
     }
 
     [Fact]
-    public void TheRaceCarIsTheSelectedPrefabWithItsTiresAndPlate()
+    public void TheRaceCarHasItsPartsAndTheyFollowTheRide()
     {
         TestGame.Race(GameType.ENDLESS, LaneType.FOURLANES);
+        NoTraffic();
         Assert.Equal("moto0(Clone)", Car.name);
         Assert.All(Car.tireContainers, t => Assert.Equal("tire0(Clone)", t.GetChild(0).name));
         Assert.Contains("PlateRenderer: MOTO 01", TestGame.Screen());
+
+        // The speedometer needle turns 240 degrees over 200 km/h.
+        Transform needle = Car.GetComponent<RotationFactorNow>().Obj.transform;
+        Host.SetAxis("Vertical", 1f);
+        Host.Run(1f);
+        Assert.Equal(-1.2f * Car.currentSpeed, Mathf.DeltaAngle(0f, needle.eulerAngles.z), 0);
+
+        GameStopFlare[] flares = Car.GetComponent<GameFlareController>().flares;
+        Host.SetAxis("Vertical", -1f);
+        Host.Frame();
+        Assert.All(flares, f => Assert.True(f.flare.GetComponent<MeshRenderer>().enabled));
+        Host.SetAxis("Vertical", 1f);
+        Host.Frame();
+        Assert.All(flares, f => Assert.False(f.flare.GetComponent<MeshRenderer>().enabled));
+
+        // The trail fire runs only while boosting.
+        Material fire = Car.GasNo.GetComponent<CarTrailFire>().animMaterial;
+        Vector2 offset = fire.mainTextureOffset;
+        Host.Run(0.2f);
+        Assert.Equal(offset, fire.mainTextureOffset);
+        Car.addGas_Value = 100f;
+        Host.Frame();
+        TestGame.Click("Canvas/HUD/Container/Gas");
+        Host.Run(0.2f);
+        Assert.NotEqual(offset, fire.mainTextureOffset);
+        Car.addGas_Value = 0.5f; // empties in two frames
+        Host.Run(0.1f);
+        Assert.False(CarController.InGas);
+        offset = fire.mainTextureOffset;
+        Host.Run(0.2f);
+        Assert.Equal(offset, fire.mainTextureOffset);
         TestGame.NoErrors();
     }
 }

@@ -143,7 +143,7 @@ public static partial class Scenes
         Btn(image, "back", levels.buttonBackClicked, "BACK");
     }
 
-    /// <summary>The career stage panel: six stages covering every mission, layout, season and climate.</summary>
+    /// <summary>The career stage panel: six free-ride stages covering every mission, layout, season and climate.</summary>
     static GameObject CareerStages(GameObject canvas)
     {
         GameObject go = UI("CustomPass", canvas, false);
@@ -177,12 +177,12 @@ public static partial class Scenes
         Btn(go, "back", stages.goBack, "BACK");
 
         stages.customPass = new CustomPass[] {
-            Stage(1, GameType.FREE_RIDE, LaneType.TWOLANES, Season.Spring, ClimateName.Sunny, PassType.ArriveInTime, 40f, 1000f, 100),
-            Stage(2, GameType.FREE_RIDE, LaneType.FOURLANES, Season.Summer, ClimateName.Sunny, PassType.TravelingDistanceInTime, 60f, 2000f, 200),
-            Stage(3, GameType.FREE_RIDE, LaneType.TWOLANES, Season.Autumn, ClimateName.Rain, PassType.OverTakeInAnyTime, 60f, 0f, 300),
-            Stage(4, GameType.FREE_RIDE, LaneType.FOURLANES, Season.Snow, ClimateName.Snoy, PassType.ContinuousOverTaking, 60f, 0f, 400),
-            Stage(5, GameType.FREE_RIDE, LaneType.FOURLANES, Season.Summer, ClimateName.Rain, PassType.ArriveInTime, 50f, 1500f, 500),
-            Stage(6, GameType.FREE_RIDE, LaneType.TWOLANES, Season.Snow, ClimateName.Snoy, PassType.TravelingDistanceInTime, 90f, 3000f, 600)
+            Stage(1, LaneType.TWOLANES, Season.Spring, ClimateName.Sunny, PassType.ArriveInTime, 40f, 1000f, 100),
+            Stage(2, LaneType.FOURLANES, Season.Summer, ClimateName.Sunny, PassType.TravelingDistanceInTime, 60f, 2000f, 200),
+            Stage(3, LaneType.TWOLANES, Season.Autumn, ClimateName.Rain, PassType.OverTakeInAnyTime, 60f, 0f, 300),
+            Stage(4, LaneType.FOURLANES, Season.Snow, ClimateName.Snoy, PassType.ContinuousOverTaking, 60f, 0f, 400),
+            Stage(5, LaneType.FOURLANES, Season.Summer, ClimateName.Rain, PassType.ArriveInTime, 50f, 1500f, 500),
+            Stage(6, LaneType.TWOLANES, Season.Snow, ClimateName.Snoy, PassType.TravelingDistanceInTime, 90f, 3000f, 600)
         };
         stages.customPass[0].everyParts = new float[] { 300f, 600f, 1000f };
         stages.customPass[4].everyParts = new float[] { 500f, 1000f, 1500f };
@@ -191,10 +191,10 @@ public static partial class Scenes
         return go;
     }
 
-    static CustomPass Stage(int id, GameType type, LaneType lanes, Season season, ClimateName climate, PassType pass, float time, float distance, int reward)
+    static CustomPass Stage(int id, LaneType lanes, Season season, ClimateName climate, PassType pass, float time, float distance, int reward)
     {
         return new CustomPass {
-            levelID = id, gameType = type, laneType = lanes, season = season, climate = climate, passType = pass,
+            levelID = id, gameType = GameType.FREE_RIDE, laneType = lanes, season = season, climate = climate, passType = pass,
             leftTime = time, leftDistance = distance, everyParts = new float[0], extraTimes = 10f, rewardCoinsForEveryLevel = reward
         };
     }

@@ -177,12 +177,11 @@ namespace UnityEngine
     {
         public int playCount;
         public void Play() => Play(true);
-        public void Play(bool withChildren) { Each(withChildren, p => { p.playCount++; }); }
-        public void Stop(bool withChildren) { }
-        void Each(bool withChildren, Action<ParticleSystem> a) {
-            if (!withChildren) { a(this); return; }
-            foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) a(p);
+        public void Play(bool withChildren) {
+            if (!withChildren) { playCount++; return; }
+            foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.playCount++;
         }
+        public void Stop(bool withChildren) { }
     }
 
     public class AnimationState

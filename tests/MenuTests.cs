@@ -214,10 +214,7 @@ public class MenuTests
         Assert.Equal(1f, Time.timeScale);
 
         Host.SetAxis("Vertical", 1f);
-        for (float t = 0f; !GameOverController.isOpen; t += 0.1f) {
-            Assert.True(t < 60f, "no game over");
-            Host.Run(0.1f);
-        }
+        TestGame.RunUntil(() => GameOverController.isOpen, 60f);
         Host.Run(2f);
         screen = TestGame.Screen();
         Assert.Contains("Canvas/GameOver/Container/success/points: success", screen);

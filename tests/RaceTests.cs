@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -29,14 +28,6 @@ public class RaceTests
         ai.speed = speed;
         ai.isSameDirection = isSameDirection;
         return ai;
-    }
-
-    static void RunUntil(Func<bool> done, float seconds = 10f)
-    {
-        for (float t = 0f; !done(); t += 0.02f) {
-            Assert.True(t < seconds, "timed out");
-            Host.Frame();
-        }
     }
 
     static AIController[] Traffic()
@@ -98,7 +89,7 @@ public class RaceTests
         float score = GameController.score;
         Car.currentSpeed = 55f; // below 60, where speed itself scores
         Place(2f, 6f, 30f);
-        RunUntil(() => GameController.getFinalNearPass() == 1);
+        TestGame.RunUntil(() => GameController.getFinalNearPass() == 1);
         Assert.Equal(score + 100f, GameController.score);
         Assert.Equal(2, GameController.scoreMultiplier);
         Assert.Contains("Canvas/HUD/Container/NearPass/Text0: +100", TestGame.Screen());
@@ -106,7 +97,7 @@ public class RaceTests
         Assert.True(InGameController.instance.nearPassTexts[0].rectTransform.anchoredPosition.x > 640f);
 
         Place(-2f, 6f, 30f);
-        RunUntil(() => GameController.getFinalNearPass() == 2);
+        TestGame.RunUntil(() => GameController.getFinalNearPass() == 2);
         Assert.Equal(score + 300f, GameController.score);
         Assert.Equal(3, GameController.scoreMultiplier);
         Assert.Contains("Canvas/HUD/Container/NearPass/Text1: +200", TestGame.Screen());
@@ -123,9 +114,9 @@ public class RaceTests
         NoTraffic();
         Car.currentSpeed = 55f;
         AIController far = Place(3.5f, 6f, 30f); // 2.1 between the footprints
-        RunUntil(() => far.transform.position.z < Car.transform.position.z - 5f);
+        TestGame.RunUntil(() => far.transform.position.z < Car.transform.position.z - 5f);
         AIController touched = Place(1.3f, 6f, 30f); // overlaps the player's side by 0.1
-        RunUntil(() => touched.transform.position.z < Car.transform.position.z - 5f);
+        TestGame.RunUntil(() => touched.transform.position.z < Car.transform.position.z - 5f);
         Assert.True(touched.isCrashed);
         Assert.Equal(0, GameController.getFinalNearPass());
     }
@@ -137,7 +128,7 @@ public class RaceTests
         NoTraffic();
         Car.currentSpeed = 60f;
         AIController ai = Place(0f, 4f, 50f);
-        RunUntil(() => GameController.carStatus == CarStatus.SMALL_HIT);
+        TestGame.RunUntil(() => GameController.carStatus == CarStatus.SMALL_HIT);
         Assert.Equal(ai.transform.position.z - 3.2f, Car.transform.position.z, 2); // held behind it
         Assert.InRange(Car.currentSpeed, 44.5f, 45.5f); // the AI's 50 less half the closing ~10
         Assert.True(ai.isCrashed);
@@ -158,7 +149,7 @@ public class RaceTests
         GameController.score = 12000f; // earns the 10,000-point achievement
         GameController.finalWrongLaneDuration = 20f;
         Car.currentSpeed = 30f;
-        AIController ai = Place(-1.3f, 0f, 5f, false); // beside, closing at 35 - but head-on
+        Place(-1.3f, 0f, 5f, false); // beside, closing at 35 - but head-on
         Host.Frame();
         Assert.Equal(1, GameController.crashCount);
         ParticleSystem particle = UnityEngine.Object.FindObjectsOfType<ParticleSystem>().Single(p => p.name == "crashParticle(Clone)");
@@ -189,7 +180,7 @@ public class RaceTests
         Car.hasExtraLife = true;
         Car.currentSpeed = 90f;
         Place(0f, 4f, 50f);
-        RunUntil(() => GameController.crashCount == 1);
+        TestGame.RunUntil(() => GameController.crashCount == 1);
         Host.Run(0.6f);
         Assert.Equal(0f, SoundController.instance.audioCarEngine.volume); // faded out
         Host.Run(2f);
@@ -260,7 +251,7 @@ public class RaceTests
         TestGame.Race(GameType.ENDLESS, LaneType.TWOLANES);
         NoTraffic();
         Host.SetAxis("Horizontal", -1f);
-        RunUntil(() => Car.transform.position.x < -3f);
+        TestGame.RunUntil(() => Car.transform.position.x < -3f);
         Host.SetAxis("Horizontal", 0f);
         Host.Run(1f);
         Assert.True(GameController.finalWrongLaneDuration > 1f);
@@ -275,13 +266,13 @@ public class RaceTests
         ExtraTimeController extraTime = ExtraTimeController.instance;
         Assert.Equal(120f, extraTime.extraTimes[0].position.z);
         Host.SetAxis("Vertical", 1f);
-        RunUntil(() => GameController.isInExtraTime);
+        TestGame.RunUntil(() => GameController.isInExtraTime);
         Assert.True(InGameController.instance.timeLeftBGMask.enabled);
         float left = GameController.timeAttackLeftTime;
         Host.Run(0.5f);
         Assert.True(GameController.timeAttackLeftTime > left + 1f);
 
-        RunUntil(() => !GameController.isInExtraTime);
+        TestGame.RunUntil(() => !GameController.isInExtraTime);
         Assert.Equal(120f + 3 * 400f, extraTime.extraTimes[0].position.z);
         left = GameController.timeAttackLeftTime;
         Host.Run(0.5f);
@@ -302,7 +293,7 @@ public class RaceTests
         TestGame.Race(GameType.TIME_ATTACK, LaneType.FOURLANES);
         LevelController level = LevelController.instance;
         Host.SetAxis("Vertical", 1f);
-        RunUntil(() => Car.transform.position.z > 200f, 20f);
+        TestGame.RunUntil(() => Car.transform.position.z > 200f, 20f);
         float carZ = Car.transform.position.z;
         Assert.All(level.tiles, t => Assert.InRange(t.position.z, carZ - 51f, carZ + 300f));
         Assert.NotEmpty(Traffic());

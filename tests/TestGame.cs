@@ -72,6 +72,15 @@ public static class TestGame
         Host.Run(2f);
     }
 
+    /// <summary>Runs frames until done, failing after that many seconds.</summary>
+    public static void RunUntil(Func<bool> done, float seconds = 10f)
+    {
+        for (float t = 0f; !done(); t += 0.02f) {
+            Assert.True(t < seconds, "timed out");
+            Host.Frame();
+        }
+    }
+
     public static void Click(string path)
     {
         Assert.True(Scenes.Click(path), "no active button at " + path);

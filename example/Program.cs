@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-    const string Usage = "commands: wait S | click PATH | axis NAME VALUE | mouse X Y down|up | touch [X Y [X Y]] | screen | quit";
+    const string Usage = "commands: wait S | click PATH | slide PATH VALUE | axis NAME VALUE | mouse X Y down|up | touch [X Y [X Y]] | screen | quit";
 
     public static void Main()
     {
@@ -40,6 +40,11 @@ public static class Program
                     string path = line.Trim().Substring(5).Trim();
                     if (!Scenes.Click(path)) {
                         output.WriteLine("no button " + path);
+                    }
+                } else if (command == "slide" && words.Length > 2) {
+                    string path = string.Join(" ", words, 1, words.Length - 2);
+                    if (!Scenes.Slide(path, Number(words[words.Length - 1]))) {
+                        output.WriteLine("no slider " + path);
                     }
                 } else if (command == "axis" && words.Length == 3) {
                     Host.SetAxis(words[1], Number(words[2]));

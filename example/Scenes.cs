@@ -132,6 +132,18 @@ public static partial class Scenes
         return b != null && b.Click();
     }
 
+    /// <summary>Sets the active slider at that scene path to the value, clamped to its range; false when there is none.</summary>
+    public static bool Slide(string path, float value)
+    {
+        GameObject go = GameObject.Find(path);
+        Slider s = go != null ? go.GetComponent<Slider>() : null;
+        if (s == null || !s.isActiveAndEnabled) {
+            return false;
+        }
+        s.value = value;
+        return true;
+    }
+
     /// <summary>Every text on screen (active and enabled, not empty), as "path: text".</summary>
     public static List<string> Screen()
     {

@@ -39,9 +39,9 @@ public class Selected : MonoBehaviour{
         // save (0) opens only the first stage.
         lockNum = PlayerPrefs.GetInt("lockNum", 0);
 
-        // Inclusive bound: one stage past the completed ones is also unlocked. Find returns null
-        // if a "Button<n>" child is missing, so every stage up to lockNum+1 must exist.
-        for (int i = 0; i <= lockNum; i++)
+        // Inclusive bound: one stage past the completed ones is also unlocked, up to the last
+        // stage the panel holds, so passing every stage leaves them all open.
+        for (int i = 0; i <= lockNum && i < customPass.Length; i++)
         {
             GameObject lockObj = backGround.transform.Find("Button" + (i + 1).ToString() + "/lock").gameObject;
             lockObj.SetActive(false);

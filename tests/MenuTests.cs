@@ -196,6 +196,22 @@ public class MenuTests
     }
 
     [Fact]
+    public void WithEveryStagePassedTheStagesOpenAllPassed()
+    {
+        TestGame.Menu();
+        PlayerPrefs.SetInt("lockNum", 6);
+        PlayerPrefs.SetInt("customPassInt", 6);
+        TestGame.Click(Modes + "center/mode0");
+        TestGame.Click(Modes + "next");
+        string screen = TestGame.Screen();
+        for (int i = 1; i <= 6; i++)
+            Assert.Contains(Stages + "backGround/Button" + i + "/over/Text: PASSED", screen);
+        Assert.DoesNotContain("LOCKED", screen);
+        Assert.Contains(Stages + "ImageGo/goal: RIDE 3 KM IN 90 SECONDS", screen);
+        TestGame.NoErrors();
+    }
+
+    [Fact]
     public void ACareerStageStartsWithItsMissionAndPassingItPaysAndUnlocksTheNext()
     {
         TestGame.Menu();

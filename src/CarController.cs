@@ -513,7 +513,7 @@ public class CarController : MonoBehaviour {
 
         // The low-poly model is used only at the lowest quality level when the tire folder is
         // "lowpoly". In that case the folder is set to "0" so that int.Parse below picks the first
-        // prefab.
+        // prefab; at a higher quality level a "lowpoly" folder takes the first prefab too.
         if (DataController.instance.qualityLevel > 0 || !tire.folder.Equals("lowpoly")) {
             str = "Tires/" + tire.folder + "/model";
         }
@@ -531,7 +531,7 @@ public class CarController : MonoBehaviour {
                     Destroy(rtTireContainer.GetChild(j).gameObject);
                 }
 
-                GameObject Tire_Prefab = Instantiate(CarSelect.Instance.Tiers_Prefab[int.Parse(tire.folder)]);
+                GameObject Tire_Prefab = Instantiate(CarSelect.Instance.Tiers_Prefab[tire.folder.Equals("lowpoly") ? 0 : int.Parse(tire.folder)]);
                 tires[i] = Tire_Prefab.transform;
                 Tire_Prefab.transform.parent = rtTireContainer;
 

@@ -228,8 +228,8 @@ public class GameController : MonoBehaviour
 	{
 		gameStatus = GameStatus.GAMEOVER;
 		InGameController.stopTimeAttackTimerAnimation();
-		StopCoroutine (UpdateCoutine ());
-		StartCoroutine (UpdateCoutine ());
+		StopCoroutine ("UpdateCoutine");
+		StartCoroutine ("UpdateCoutine");
 	}
 
 	public static void extraTimeRoadEnded ()

@@ -94,9 +94,10 @@ public class GameOverController : MonoBehaviour {
 		container.SetActive(true);
 		container.transform.Find ("Buttons/double").gameObject.SetActive (true);
 
-		// Records this run's distance unconditionally, with no comparison against the stored
-		// value.
-		DataController.instance.highscoreForMaxDistance = GameController.getFinalDistance ();
+		// Records this run's distance only when it is longer than the stored best.
+		if (GameController.getFinalDistance () > DataController.instance.highscoreForMaxDistance) {
+			DataController.instance.highscoreForMaxDistance = GameController.getFinalDistance ();
+		}
 		// Coins are credited at once, while the labels are still counting up.
 		DataController.instance.addCoins(totalCoins);
 

@@ -227,8 +227,10 @@ public class GarageCameraController : MonoBehaviour {
 	}
 
 	public void setCameraType(CameraType newType) {
-		// Clears leftover drag so the scripted move starts from rest.
+		// Clears leftover drag so the scripted move starts from rest, and stops a view's move still
+		// running so only the new one sets the camera.
 		cursorVelocity = Vector3.zero;
+		StopAllCoroutines ();
 
 		switch (newType) {
 		case CameraType.PLAYNOW:

@@ -39,7 +39,7 @@ public class InGameController : MonoBehaviour
     public RectTransform nearPassContainer;
     public Text[] nearPassTexts;
     public Vector2[] nearPassPositions;
-    public Color nearPassColor = new Color (117f, 206f, 130, 255f);
+    public Color nearPassColor = new Color (117f / 255f, 206f / 255f, 130f / 255f, 1f);
 
     private string[] speedTextCaches = new string[300];
     private CarController carController;
@@ -149,7 +149,7 @@ public class InGameController : MonoBehaviour
         //根据preferences显示ui
         if (ApplicationController.isPreferences)
         {
-            titleCar.position = new Vector3(carPositionBegin.x, titleCar.position.y, titleCar.position.z);
+            titleCar.anchoredPosition = new Vector2(carPositionBegin.x, titleCar.anchoredPosition.y);
 
         }
     }
@@ -186,6 +186,7 @@ public class InGameController : MonoBehaviour
     public void hideMultiplier()
     {
         scoreMultiplierIsActive = false;
+        scoreMultiplierBG.enabled = false;
         scoreMultiplierPercent.enabled = false;
         scoreMultiplierLabel.enabled = false;
     }
@@ -289,7 +290,7 @@ public class InGameController : MonoBehaviour
         isUIUpdatesLimited = DataController.instance.qualityLevel < 2;
         for (int i = 0; i < 300; i++)
         {
-            speedTextCaches[0] = i.ToString();
+            speedTextCaches[i] = i.ToString();
         }
 
         carController = CarController.instance;
@@ -487,6 +488,7 @@ public class InGameController : MonoBehaviour
             timerLabel.rectTransform.localScale = Vector3.Lerp(startScale, finalScale, (Time.realtimeSinceStartup - begin) / duration2);
             yield return null;
         }
+        begin = Time.realtimeSinceStartup;
         while (Time.realtimeSinceStartup < begin + duration1)
         {
             yield return null;

@@ -30,6 +30,7 @@ public class ModeSelectController : MonoBehaviour {
 	private static bool firstOrNot = true;
 	public GameObject change11;
 	public GameObject change22;
+	private IEnumerator modeAnimation;
 	public void buttonBackClicked() {
 		DailyBonusController.instance.buttonCloseClicked();
 		MenuSoundController.instance.playFromPool(AudioType.UI_CLICK);
@@ -90,8 +91,11 @@ public class ModeSelectController : MonoBehaviour {
 			if (gameObjectt.name == curObj.name) {
 				return;
 			}
-			StopCoroutine(animationsForMode(curObj,gameObjectt));
-			StartCoroutine (animationsForMode (curObj, gameObjectt));
+			if (modeAnimation != null) {
+				StopCoroutine (modeAnimation);
+			}
+			modeAnimation = animationsForMode (curObj, gameObjectt);
+			StartCoroutine (modeAnimation);
 			// The coroutine already received the previous object as lastMode, so curObj can be
 			// replaced now.
 			curObj = gameObjectt;

@@ -60,12 +60,16 @@ public class DataTests
         Assert.Equal(0, DataController.instance.highscoreForTwoWay);
         Assert.False(GameOverController.instance.wrongLaneRowGO.activeSelf);
         Assert.True(GameOverController.instance.newHighScore.enabled);
+        Assert.Equal(GameController.getFinalDistance(), DataController.instance.highscoreForMaxDistance);
 
-        // The same score on the two-way road ties its best, which is not a new one.
+        // The same score on the two-way road ties its best, which is not a new one; a shorter
+        // ride keeps the longest distance.
         PlayerPrefs.SetInt("highscoreForTwoWay", 500);
+        PlayerPrefs.SetFloat("highscoreForMaxDistance", 99f);
         EndWithScore500(GameType.ENDLESS, LaneType.TWOLANES);
         Assert.True(GameOverController.instance.wrongLaneRowGO.activeSelf);
         Assert.False(GameOverController.instance.newHighScore.enabled);
+        Assert.Equal(99f, DataController.instance.highscoreForMaxDistance);
         TestGame.NoErrors();
     }
 

@@ -226,7 +226,7 @@ public class MenuTests
         Assert.Contains(Hud + "DetailLabel/Text: REACH FINISH IN TIME", screen);
         Assert.Contains(Hud + "Score/Title: SCORE", screen);
         Assert.Contains(Hud + "Distance/Title: DISTANCE", screen);
-        Assert.Contains(Hud + "TimeLeft/Amount: 38", screen);
+        Assert.Contains(Hud + "TimeLeft/Amount: 39", screen);
         Assert.Equal(1f, Time.timeScale);
 
         Host.SetAxis("Vertical", 1f);

@@ -355,6 +355,10 @@ public class RaceTests
         NoTraffic();
         Assert.Equal("moto0(Clone)", Car.name);
         Assert.All(Car.tireContainers, t => Assert.Equal("tire0(Clone)", t.GetChild(0).name));
+        // Above the lowest quality level a "lowpoly" tire folder takes the first tire prefab too.
+        Car.setTires(new CarTire { folder = "lowpoly" });
+        Host.Frame();
+        Assert.All(Car.tireContainers, t => Assert.Equal("tire0(Clone)", t.GetChild(0).name));
         Assert.Contains("PlateRenderer: MOTO 01", TestGame.Screen());
 
         // The speedometer needle turns 240 degrees over 200 km/h.

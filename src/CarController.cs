@@ -889,9 +889,9 @@ public class CarController : MonoBehaviour {
                 // zero modifier, that gives 1.5.
                 soundController.setCarEngineSoundPitch(((this.currentRPM / this.maxRPM) + 1f) + this.cachedCarData.enginePitchModifier); //play with these values until the engine sound match the pitch
                 handleSkid();
-                if (ApplicationController.gameType == GameType.FOLLOW && ApplicationController.laneType == LaneType.TWOLANES)
+                if (ApplicationController.gameType == GameType.ENDLESS && ApplicationController.laneType == LaneType.TWOLANES)
                 {
-                    // In two-lane follow mode, any x below -0.5 counts as the opposite lane. The
+                    // In two-way endless mode, any x below -0.5 counts as the opposite lane. The
                     // current stretch resets to zero as soon as the car leaves that side.
                     if (carTransform.position.x < -.5f)
                     {
@@ -1023,9 +1023,9 @@ public class CarController : MonoBehaviour {
                 }
                 if (collisionType == CollisionType.RIGHT) {
 
-                    // Follow and time-attack modes skip the crash animation but still realign the
+                    // Endless and time-attack modes skip the crash animation but still realign the
                     // car.
-                    if (ApplicationController.gameType != GameType.FOLLOW && ApplicationController.gameType != GameType.TIME_ATTACK)
+                    if (ApplicationController.gameType != GameType.ENDLESS && ApplicationController.gameType != GameType.TIME_ATTACK)
                     {
 
 
@@ -1039,7 +1039,7 @@ public class CarController : MonoBehaviour {
                 }
                 else if (collisionType == CollisionType.LEFT) {
 
-                    if (ApplicationController.gameType != GameType.FOLLOW && ApplicationController.gameType != GameType.TIME_ATTACK)
+                    if (ApplicationController.gameType != GameType.ENDLESS && ApplicationController.gameType != GameType.TIME_ATTACK)
                     {
 
                         Cycle.Play("Fire");
@@ -1051,7 +1051,7 @@ public class CarController : MonoBehaviour {
                 }
                 else if (collisionType == CollisionType.FRONT) {
 
-                    if (ApplicationController.gameType != GameType.FOLLOW && ApplicationController.gameType != GameType.TIME_ATTACK)
+                    if (ApplicationController.gameType != GameType.ENDLESS && ApplicationController.gameType != GameType.TIME_ATTACK)
                     {
 
                         Cycle.Play("Fire");
@@ -1061,7 +1061,7 @@ public class CarController : MonoBehaviour {
                     realignCar();
                 }
                 else {
-                    if (ApplicationController.gameType != GameType.FOLLOW && ApplicationController.gameType != GameType.TIME_ATTACK) {
+                    if (ApplicationController.gameType != GameType.ENDLESS && ApplicationController.gameType != GameType.TIME_ATTACK) {
 
                         Cycle.Play("Fire");
                         inDeathAnimation = true;

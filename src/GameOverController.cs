@@ -70,8 +70,8 @@ public class GameOverController : MonoBehaviour {
 
 	public void displayGameOverScreen() {
 
-		// One-lane runs hide the wrong-lane row.
-		if (ApplicationController.laneType == LaneType.ONELANE) {
+		// One-way runs hide the wrong-lane row.
+		if (ApplicationController.laneType == LaneType.FOURLANES) {
 			wrongLaneRowGO.SetActive(false);
 		} else {
 			wrongLaneRowGO.SetActive(true);
@@ -112,7 +112,7 @@ public class GameOverController : MonoBehaviour {
 
 			if (ApplicationController.gameType == GameType.ENDLESS) {
 
-				if (ApplicationController.laneType == LaneType.ONELANE) {
+				if (ApplicationController.laneType == LaneType.FOURLANES) {
 					// Stores only a strictly higher score; a tie neither saves nor animates.
 					if (DataController.instance.highscoreForOneWay < (int)GameController.getFinalScore()) {
 						DataController.instance.highscoreForOneWay = (int)GameController.getFinalScore();

@@ -87,7 +87,7 @@ public class InGameController : MonoBehaviour
         {
             return new Vector2((Camera.main.WorldToViewportPoint(carController.transform.position).x + 0.05f * direction) * nearPassContainer.rect.width, 120f);
         }
-        else if (CameraController.instance.currentCameraSettings.mode == CameraMode.FAR && Camera.main)
+        else if (CameraController.instance.currentCameraSettings.mode == CameraMode.TOP && Camera.main)
         {
             return new Vector2((Camera.main.WorldToViewportPoint(carController.transform.position).x + 0.1f * direction) * nearPassContainer.rect.width, 220f);
         }

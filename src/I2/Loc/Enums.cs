@@ -41,8 +41,7 @@ public enum AudioType
 public enum LaneType
 {
     FOURLANES,
-    TWOLANES,
-    ONELANE = FOURLANES
+    TWOLANES
 }
 
 public enum TriggerType 
@@ -113,8 +112,7 @@ public enum CameraMode
     TOP,
     HOOD,
     BACK,
-    SLOWMOTION,
-    FAR = TOP
+    SLOWMOTION
 }
 public enum HornType
 {
@@ -144,8 +142,7 @@ public enum GameType
 {
     ENDLESS,
     TIME_ATTACK,
-    FREE_RIDE,
-    FOLLOW = ENDLESS
+    FREE_RIDE
 }
 
 public enum AIType

@@ -494,8 +494,8 @@ public class GameController : MonoBehaviour
 	public static void playerMadeNearPass (int laneIndex)
 	{
 		lastNearPassTime = Time.time;
-		InGameController.instance.playNearMissAnimation (laneIndex, (int)(nearPassScore * (float)scoreMultiplier));
-		score += nearPassScore * (float)scoreMultiplier;
+		InGameController.instance.playNearMissAnimation (laneIndex, (int)(nearPassScore * scoreMultiplier));
+		score += nearPassScore * scoreMultiplier;
 		scoreMultiplier++;
 		maxScoreMultiplier = Mathf.Max (maxScoreMultiplier, scoreMultiplier);
 		finalNearPassCount++;
@@ -504,8 +504,8 @@ public class GameController : MonoBehaviour
 	public static void playerMadeNearPass (float direction)
 	{
 		lastNearPassTime = Time.time;
-		InGameController.instance.playNearMissAnimation (direction, (int)(nearPassScore * (float)scoreMultiplier));
-		score += nearPassScore * (float)scoreMultiplier;
+		InGameController.instance.playNearMissAnimation (direction, (int)(nearPassScore * scoreMultiplier));
+		score += nearPassScore * scoreMultiplier;
 		scoreMultiplier++;
 		maxScoreMultiplier = Mathf.Max (maxScoreMultiplier, scoreMultiplier);
 		finalNearPassCount++;
@@ -657,7 +657,7 @@ public class GameController : MonoBehaviour
 		}
 		// The crash particle is instantiated once per scene and moved to each crash point by
 		// playCrashParticleAtPos. That method needs this to have run first.
-		this.crashParticleGO = (GameObject)Instantiate (Resources.Load ("Particles/crashParticle") as GameObject);
+		this.crashParticleGO = Instantiate (Resources.Load ("Particles/crashParticle") as GameObject);
 		this.crashParticle = this.crashParticleGO.GetComponent<ParticleSystem> ();
 		gameStatus = GameStatus.STARTING;
 		string path;
@@ -668,7 +668,7 @@ public class GameController : MonoBehaviour
 		} else {
 			path = "Theme/" + ApplicationController.selectedLevel + "Low";
 		}
-		levelController = ((GameObject)Instantiate (Resources.Load (path) as GameObject)).GetComponent<LevelController> ();
+		levelController = Instantiate (Resources.Load (path) as GameObject).GetComponent<LevelController> ();
 		string path2;
 		if (DataController.instance.qualityLevel > 0)
 		{
@@ -678,7 +678,7 @@ public class GameController : MonoBehaviour
 		{
 			path2 = "General/TrafficControllerLow";
 		}
-		trafficController = ((GameObject)Instantiate (Resources.Load (path2) as GameObject)).GetComponent<TrafficController> ();
+		trafficController = Instantiate (Resources.Load (path2) as GameObject).GetComponent<TrafficController> ();
 		GameObject car=Instantiate (CarSelect.Instance.CarPrefabMainView [ApplicationController.curentcarindex]);
 		carController = car.GetComponent<CarController> ();
 		car.transform.position = Vector3.zero;
@@ -709,7 +709,7 @@ public class GameController : MonoBehaviour
 			// This creates one fewer progress node than there are checkpoints. Each node is
 			// parented beside the template point with unit scale.
 			for (int i = 0; i < ApplicationController.everyParts.Length-1; i++) {
-				GameObject node = ((GameObject)Instantiate (point, point.transform.position, point.transform.rotation));
+				GameObject node = Instantiate (point, point.transform.position, point.transform.rotation);
 				node.transform.parent = point.transform.parent.transform;
 				node.transform.localScale = new Vector3 (1f, 1f, 1f);
 			}

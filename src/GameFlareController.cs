@@ -14,7 +14,7 @@ public class GameFlareController : MonoBehaviour {
 	public void prepare(){
 		// Prepare flare object
 		for (int i = 0; i < flares.Length; i ++) {
-			GameObject tempFlare = (GameObject) Instantiate(flarePrefab);
+			GameObject tempFlare = Instantiate(flarePrefab);
 			flares[i].flare = tempFlare.transform;
 			tempFlare.transform.parent = flares[i].container;
 		}

@@ -32,15 +32,15 @@ public class RotationFactorNow : MonoBehaviour
                 // Angle is curve(NowNum / roFactor) * AllFactor. With NowNum 5 and roFactor 10 the
                 // curve is sampled at 0.5, and a curve value of 1 with AllFactor 90 gives 90
                 // degrees.
-                Obj.transform.eulerAngles = new Vector3(Obj.transform.eulerAngles.x, Obj.transform.eulerAngles.y, nowCurve.Evaluate((float)NowNum / roFactor) * AllFactor);
+                Obj.transform.eulerAngles = new Vector3(Obj.transform.eulerAngles.x, Obj.transform.eulerAngles.y, nowCurve.Evaluate(NowNum / roFactor) * AllFactor);
             }
             else if (direct == DirRATATION.AnglesX)
             {
-                Obj.transform.eulerAngles = new Vector3(nowCurve.Evaluate((float)NowNum / roFactor) * AllFactor, Obj.transform.eulerAngles.y, Obj.transform.eulerAngles.z);
+                Obj.transform.eulerAngles = new Vector3(nowCurve.Evaluate(NowNum / roFactor) * AllFactor, Obj.transform.eulerAngles.y, Obj.transform.eulerAngles.z);
             }
             else if (direct == DirRATATION.AnglesY)
             {
-                Obj.transform.eulerAngles = new Vector3(Obj.transform.eulerAngles.x, nowCurve.Evaluate((float)NowNum / roFactor) * AllFactor, Obj.transform.eulerAngles.z);
+                Obj.transform.eulerAngles = new Vector3(Obj.transform.eulerAngles.x, nowCurve.Evaluate(NowNum / roFactor) * AllFactor, Obj.transform.eulerAngles.z);
             }
         }
     }

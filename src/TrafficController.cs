@@ -65,7 +65,7 @@ public class TrafficController : MonoBehaviour {
 			}
 		}
 		bool isSameDirection = ApplicationController.laneType == LaneType.FOURLANES || x > 0f;
-		GameObject car = (GameObject)Instantiate(AIPrefabs[Random.Range(0, AIPrefabs.Length)], new Vector3(x, 0f, z), Quaternion.Euler(0f, isSameDirection ? 0f : 180f, 0f));
+		GameObject car = Instantiate(AIPrefabs[Random.Range(0, AIPrefabs.Length)], new Vector3(x, 0f, z), Quaternion.Euler(0f, isSameDirection ? 0f : 180f, 0f));
 		AIController ai = car.GetComponent<AIController>();
 		ai.isSameDirection = isSameDirection;
 		if (ApplicationController.gameType == GameType.FREE_RIDE) {

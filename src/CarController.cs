@@ -312,8 +312,7 @@ public class CarController : MonoBehaviour {
     }
 
     private void makeVulnerable() {
-        int length = renderers.Length;
-        for (int i = 0; i < length; i++) {
+        for (int i = 0; i < renderers.Length; i++) {
             // Lamp renderers are left out, so brake and ground lights keep their own on/off state
             // through the blinking.
             if (renderers[i].gameObject.name != "light_ground" && renderers[i].gameObject.name != "far_lights" && renderers[i].gameObject.name != "stop_left" && renderers[i].gameObject.name != "stop_right" && renderers[i].gameObject.name != "stop_middle") {
@@ -335,8 +334,7 @@ public class CarController : MonoBehaviour {
     private void playMuzzle() {
         if (DataController.instance.qualityLevel > 0) {
             soundController.playFromPool(AudioType.MUZZLE);
-            int length = muzzleParticleSystems.Length;
-            for (int i = 0; i < length; i++) {
+            for (int i = 0; i < muzzleParticleSystems.Length; i++) {
                 muzzleParticleSystems[i].Play();
             }
         }
@@ -377,13 +375,11 @@ public class CarController : MonoBehaviour {
         lightProbeAnchor.parent = null;
         lightProbeAnchor.position = LevelController.instance.lightZoneTransform.position;
         muzzleParticleSystems = new ParticleSystem[muzzleContainers.Length];
-        int length = muzzleContainers.Length;
-        for (int i = 0; i < length; i++) {
-            Transform transform = muzzleContainers[i];
-            GameObject obj2 = Instantiate(muzzlePrefab);
-            obj2.transform.parent = transform;
-            obj2.transform.localPosition = Vector3.zero;
-            this.muzzleParticleSystems[i] = obj2.GetComponent<ParticleSystem>();
+        for (int i = 0; i < muzzleContainers.Length; i++) {
+            GameObject muzzle = Instantiate(muzzlePrefab);
+            muzzle.transform.parent = muzzleContainers[i];
+            muzzle.transform.localPosition = Vector3.zero;
+            this.muzzleParticleSystems[i] = muzzle.GetComponent<ParticleSystem>();
         }
         if (plateTransform != null) {
             // Removes the plate's mesh collider during play so it cannot take part in traffic
@@ -398,23 +394,21 @@ public class CarController : MonoBehaviour {
     }
 
     private void prepareSkids() {
-        Transform[] transformArray = tireContainers;
-        int length = transformArray.Length;
-        for (int i = 0; i < length; i++) {
-            Transform transform = transformArray[i];
-            if (transform.name.Contains("back_left")) {
-                GameObject obj2 = Instantiate(skidMark);
-                obj2.transform.parent = carTransform;
-                obj2.transform.position = new Vector3(transform.position.x + 0.8f, 0.02f, transform.position.z - 0.2f);
-                skidLeftTrail = obj2.GetComponent<TrailRenderer>();
-                skidLeftSmoke = obj2.GetComponent<ParticleSystem>();
+        for (int i = 0; i < tireContainers.Length; i++) {
+            Transform tireContainer = tireContainers[i];
+            if (tireContainer.name.Contains("back_left")) {
+                GameObject skidLeft = Instantiate(skidMark);
+                skidLeft.transform.parent = carTransform;
+                skidLeft.transform.position = new Vector3(tireContainer.position.x + 0.8f, 0.02f, tireContainer.position.z - 0.2f);
+                skidLeftTrail = skidLeft.GetComponent<TrailRenderer>();
+                skidLeftSmoke = skidLeft.GetComponent<ParticleSystem>();
             }
-            if (transform.name.Contains("back_right")) {
-                GameObject obj3 = Instantiate(skidMark);
-                obj3.transform.parent = carTransform;
-                obj3.transform.position = new Vector3(transform.position.x - 0.6f, 0.02f, transform.position.z - 0.2f);
-                skidRightTrail = obj3.GetComponent<TrailRenderer>();
-                skidRightSmoke = obj3.GetComponent<ParticleSystem>();
+            if (tireContainer.name.Contains("back_right")) {
+                GameObject skidRight = Instantiate(skidMark);
+                skidRight.transform.parent = carTransform;
+                skidRight.transform.position = new Vector3(tireContainer.position.x - 0.6f, 0.02f, tireContainer.position.z - 0.2f);
+                skidRightTrail = skidRight.GetComponent<TrailRenderer>();
+                skidRightSmoke = skidRight.GetComponent<ParticleSystem>();
             }
         }
     }
@@ -460,35 +454,35 @@ public class CarController : MonoBehaviour {
     /// Gears outside 1 to 7 return 0 RPM, which drops the engine pitch to its floor.
     /// </summary>
     private float rpmForSpeed() {
-        float num;
+        float rpm;
         if (currentGear == 1) {
             // Each gear's RPM starts from that gear's lower speed bound in speedAtGears plus a
             // base RPM. For example, gear 3 at speed 90 gives 70 * (90 - 50) + 1100 = 3900, which
             // can exceed maxRPM and so raise the engine pitch above 2.
-            num = 85f * (currentSpeed - speedAtGears[1]);
+            rpm = 85f * (currentSpeed - speedAtGears[1]);
         }
         else if (currentGear == 2) {
-            num = 70f * (currentSpeed - speedAtGears[2]) + 400f;
+            rpm = 70f * (currentSpeed - speedAtGears[2]) + 400f;
         }
         else if (currentGear == 3) {
-            num = 70f * (currentSpeed - speedAtGears[3]) + 1100f;
+            rpm = 70f * (currentSpeed - speedAtGears[3]) + 1100f;
         }
         else if (currentGear == 4) {
-            num = 70f * (currentSpeed - speedAtGears[4]) + 1600f;
+            rpm = 70f * (currentSpeed - speedAtGears[4]) + 1600f;
         }
         else if (currentGear == 5) {
-            num = 70f * (currentSpeed - speedAtGears[5]) + 2000f;
+            rpm = 70f * (currentSpeed - speedAtGears[5]) + 2000f;
         }
         else if (currentGear == 6) {
-            num = 70f * (currentSpeed - speedAtGears[6]) + 2400f;
+            rpm = 70f * (currentSpeed - speedAtGears[6]) + 2400f;
         }
         else if (currentGear == 7) {
-            num = 70f * (currentSpeed - speedAtGears[7]) + 3150f;
+            rpm = 70f * (currentSpeed - speedAtGears[7]) + 3150f;
         }
         else {
-            num = 0f;
+            rpm = 0f;
         }
-        return num;
+        return rpm;
     }
 
     public void setColor(CarColor color) {
@@ -508,43 +502,43 @@ public class CarController : MonoBehaviour {
     public Vector3 ThisCarTireScale = new Vector3(1.1f, 1.1f, 1.1f);
 
     public void setTires(CarTire tire) {
-        string str;
+        string modelPath;
 
 
         // The low-poly model is used only at the lowest quality level when the tire folder is
         // "lowpoly". In that case the folder is set to "0" so that int.Parse below picks the first
         // prefab; at a higher quality level a "lowpoly" folder takes the first prefab too.
         if (DataController.instance.qualityLevel > 0 || !tire.folder.Equals("lowpoly")) {
-            str = "Tires/" + tire.folder + "/model";
+            modelPath = "Tires/" + tire.folder + "/model";
         }
         else
         {
-            str = "Tires/" + tire.folder + "/model_low";
+            modelPath = "Tires/" + tire.folder + "/model_low";
             tire.folder = "0";
         }
 
             // The array always has 4 entries; more tire containers than that would overflow it.
             tires = new Transform[4];
             for (int i = 0; i < this.tireContainers.Length; i++) {
-                Transform rtTireContainer = this.tireContainers[i];
-                for (int j = rtTireContainer.childCount - 1; j >= 0; j--) {
-                    Destroy(rtTireContainer.GetChild(j).gameObject);
+                Transform tireContainer = this.tireContainers[i];
+                for (int j = tireContainer.childCount - 1; j >= 0; j--) {
+                    Destroy(tireContainer.GetChild(j).gameObject);
                 }
 
-                GameObject Tire_Prefab = Instantiate(CarSelect.Instance.Tiers_Prefab[tire.folder.Equals("lowpoly") ? 0 : int.Parse(tire.folder)]);
-                tires[i] = Tire_Prefab.transform;
-                Tire_Prefab.transform.parent = rtTireContainer;
+                GameObject tireObject = Instantiate(CarSelect.Instance.Tiers_Prefab[tire.folder.Equals("lowpoly") ? 0 : int.Parse(tire.folder)]);
+                tires[i] = tireObject.transform;
+                tireObject.transform.parent = tireContainer;
 
-                Tire_Prefab.transform.localScale = ThisCarTireScale;
+                tireObject.transform.localScale = ThisCarTireScale;
 
-                Tire_Prefab.transform.localPosition = Vector3.zero;
-                Tire_Prefab.transform.localEulerAngles = Vector3.zero;
+                tireObject.transform.localPosition = Vector3.zero;
+                tireObject.transform.localEulerAngles = Vector3.zero;
 
-                Tire_Prefab.GetComponent<Renderer>().useLightProbes = true;
-                Tire_Prefab.GetComponent<Renderer>().probeAnchor = this.lightProbeAnchor;
+                tireObject.GetComponent<Renderer>().useLightProbes = true;
+                tireObject.GetComponent<Renderer>().probeAnchor = this.lightProbeAnchor;
 
                 // Only the last tire's height remains after the loop.
-                originalTireHeight = Tire_Prefab.transform.position.y;
+                originalTireHeight = tireObject.transform.position.y;
             }
         }
 
@@ -680,8 +674,7 @@ public class CarController : MonoBehaviour {
                     {
                         currentSpeed = Mathf.Max(currentSpeed, baseSpeed);
                     }
-                    float num = currentSpeed - 1f;
-                    xRotationSpeed = num < baseSpeed ? 0f : 1f;
+                    xRotationSpeed = currentSpeed - 1f < baseSpeed ? 0f : 1f;
                     turnStopsOn();
                 }
                 else if (InputController.isGasPressed && GameController.gameStatus == GameStatus.INGAME)
@@ -917,8 +910,7 @@ public class CarController : MonoBehaviour {
                     {
                         if (currentBlinkDuration > singleblinkDuration)
                         {
-                            int length = renderers.Length;
-                            for (int i = 0; i < length; i++)
+                            for (int i = 0; i < renderers.Length; i++)
                             {
                                 if (renderers[i].gameObject.name != "light_ground" && renderers[i].gameObject.name != "far_lights" && renderers[i].gameObject.name != "stop_left" && renderers[i].gameObject.name != "stop_right" && renderers[i].gameObject.name != "stop_middle")
                                 {
@@ -998,22 +990,20 @@ public class CarController : MonoBehaviour {
 
 
     public void AIColliderEnter(CollisionType collisionType, AIController aiController) {
-        float num = aiController.speed;
-        float num2 = currentSpeed - num;
-        bool isSameDirection = aiController.isSameDirection;
+        float closingSpeed = currentSpeed - aiController.speed;
 
         // This camera path must exist; any traffic contact turns on its Animation component, crash
         // or not.
-        var Cycle = UnityEngine.GameObject.Find("Main Camera/camera").GetComponent<Animation>();
+        var cameraAnimation = UnityEngine.GameObject.Find("Main Camera/camera").GetComponent<Animation>();
         
-        Cycle.enabled = true;
+        cameraAnimation.enabled = true;
 
 
         if (GameController.carStatus == CarStatus.NORMAL && GameController.gameStatus == GameStatus.INGAME) {
             // A crash happens on any head-on car, or when closing on a same-direction car by 25 or
             // more that has not already crashed. Smaller closing speeds fall through to the side,
             // front and back bump branches below.
-            if (!aiController.isSameDirection || (num2 >= 25f && !aiController.isCrashed)) {
+            if (!aiController.isSameDirection || (closingSpeed >= 25f && !aiController.isCrashed)) {
                 GameController.instance.playerMadeCrash();
                 CameraController.instance.shakeCamera(currentSpeed);
                 if (aiController.aiTransform.position.x < carTransform.position.x) {
@@ -1030,7 +1020,7 @@ public class CarController : MonoBehaviour {
 
 
 
-                        Cycle.Play("Fire");
+                        cameraAnimation.Play("Fire");
                         inDeathAnimation = true;
                         nowTime = Time.time;
 
@@ -1042,7 +1032,7 @@ public class CarController : MonoBehaviour {
                     if (ApplicationController.gameType != GameType.ENDLESS && ApplicationController.gameType != GameType.TIME_ATTACK)
                     {
 
-                        Cycle.Play("Fire");
+                        cameraAnimation.Play("Fire");
                         inDeathAnimation = true;
                         nowTime = Time.time;
                     }
@@ -1054,7 +1044,7 @@ public class CarController : MonoBehaviour {
                     if (ApplicationController.gameType != GameType.ENDLESS && ApplicationController.gameType != GameType.TIME_ATTACK)
                     {
 
-                        Cycle.Play("Fire");
+                        cameraAnimation.Play("Fire");
                         inDeathAnimation = true;
                         nowTime = Time.time;
                     }
@@ -1063,7 +1053,7 @@ public class CarController : MonoBehaviour {
                 else {
                     if (ApplicationController.gameType != GameType.ENDLESS && ApplicationController.gameType != GameType.TIME_ATTACK) {
 
-                        Cycle.Play("Fire");
+                        cameraAnimation.Play("Fire");
                         inDeathAnimation = true;
                         nowTime = Time.time;
                     }
@@ -1077,7 +1067,7 @@ public class CarController : MonoBehaviour {
                 StartCoroutine(soundWait());
                 aiController.isCrashed = true;
                 aiController.switchStops(true);
-            } else if (num2 < 25f && collisionType == CollisionType.RIGHT) {
+            } else if (closingSpeed < 25f && collisionType == CollisionType.RIGHT) {
                 if (!aiController.isCrashed) {
                     CameraController.instance.shakeCamera(currentSpeed);
                     aiController.isCrashed = true;
@@ -1087,7 +1077,7 @@ public class CarController : MonoBehaviour {
                     soundController.playFromPool(aiController.hornType);
                     soundController.playFromPool(AudioType.HIT);
                 }
-            } else if (num2 < 25f && collisionType == CollisionType.LEFT) {
+            } else if (closingSpeed < 25f && collisionType == CollisionType.LEFT) {
                 if (!aiController.isCrashed) {
                     CameraController.instance.shakeCamera(currentSpeed);
                     aiController.isCrashed = true;
@@ -1096,7 +1086,7 @@ public class CarController : MonoBehaviour {
                     soundController.playFromPool(aiController.hornType);
                     soundController.playFromPool(AudioType.HIT);
                 }
-            } else if (num2 < 25f && collisionType == CollisionType.FRONT) {
+            } else if (closingSpeed < 25f && collisionType == CollisionType.FRONT) {
                 GameController.carStatus = CarStatus.SMALL_HIT;
                 Vector3 position = carTransform.position;
                 // Pins the car just behind the traffic car's rear edge so the two boxes never
@@ -1116,16 +1106,16 @@ public class CarController : MonoBehaviour {
                     aiController.switchStops(true);
                     // The offset decides which way the bumped traffic car yaws: more than 5 units
                     // to one side gives a turn, anything within ±5 gives none.
-                    float yRotation = carTransform.position.x - aiController.transform.position.x;
-                    if (yRotation > 5f) {
+                    float sideOffset = carTransform.position.x - aiController.transform.position.x;
+                    if (sideOffset > 5f) {
                         aiController.yRotation = 1f;
-                    } else if (yRotation >= -5) {
+                    } else if (sideOffset >= -5) {
                         aiController.yRotation = 0f;
                     } else {
                         aiController.yRotation = -1f;
                     }
                 }
-            } else if (num2 < 25f && collisionType == CollisionType.BACK) {
+            } else if (closingSpeed < 25f && collisionType == CollisionType.BACK) {
                 GameController.carStatus = CarStatus.SMALL_HIT;
                 if (!aiController.isCrashed) {
                     CameraController.instance.shakeCamera(currentSpeed);
@@ -1136,10 +1126,10 @@ public class CarController : MonoBehaviour {
                     aiController.switchStops(true);
                     // The back bump uses a tighter ±1 band than the front bump before the traffic
                     // car is given a yaw.
-                    float yawnine = carTransform.position.x - aiController.transform.position.x;
-                    if (yawnine > 1f) {
+                    float sideOffset = carTransform.position.x - aiController.transform.position.x;
+                    if (sideOffset > 1f) {
                         aiController.yRotation = 1f;
-                    } else if (yawnine < -1f) {
+                    } else if (sideOffset < -1f) {
                         aiController.yRotation = -1f;
                     } else {
                         aiController.yRotation = 0f;

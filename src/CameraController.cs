@@ -78,9 +78,7 @@ public class CameraController : MonoBehaviour
 			newCameraMode = DataController.instance.cameraMode;
 		}
 
-		CameraSettings[] array = cameraSettings;
-
-		foreach (CameraSettings cameraSetting in array)
+		foreach (CameraSettings cameraSetting in cameraSettings)
 		{
 			if (cameraSetting.mode == newCameraMode)
 			{
@@ -95,7 +93,7 @@ public class CameraController : MonoBehaviour
 		if (animate)
 		{
 			animationStart = Time.time;
-			animationEnd = animationStart + 0.5f;
+			animationEnd = animationStart + animationDuration;
 		}
 		else
 		{
@@ -169,7 +167,7 @@ public class CameraController : MonoBehaviour
 				// It tilts at twice the steering angle, opposite to it.
 				if (carPosition.z >= base.transform.position.z)
 				{
-					float zRotation = Mathf.Lerp(Mathf.DeltaAngle(containerTransform.eulerAngles.z, 0f), (0f - InputController.steeringAngle) * 2f, Time.deltaTime * camSpeedZ);
+					float zRotation = Mathf.Lerp(Mathf.DeltaAngle(containerTransform.eulerAngles.z, 0f), -InputController.steeringAngle * 2f, Time.deltaTime * camSpeedZ);
 					targetRotation = Quaternion.Euler(currentCameraSettings.angle, 0f, zRotation);
 					base.transform.Find("Skybox").eulerAngles = new Vector3(0f, 180f, 0f);
 				}
@@ -180,8 +178,8 @@ public class CameraController : MonoBehaviour
 			{
 				if (!CarController.inDeathAnimation)
 				{
-					containerTransform.position = Vector3.Lerp(containerTransform.position, targetPosition, (Time.time - animationStart) / 0.5f);
-					cam.fieldOfView = Mathf.Lerp(cam.fieldOfView, currentCameraSettings.fov, (Time.time - animationStart) / 0.5f);
+					containerTransform.position = Vector3.Lerp(containerTransform.position, targetPosition, (Time.time - animationStart) / animationDuration);
+					cam.fieldOfView = Mathf.Lerp(cam.fieldOfView, currentCameraSettings.fov, (Time.time - animationStart) / animationDuration);
 				}
 			}
 			else

@@ -660,25 +660,25 @@ public class GameController : MonoBehaviour
 		this.crashParticleGO = Instantiate (Resources.Load ("Particles/crashParticle") as GameObject);
 		this.crashParticle = this.crashParticleGO.GetComponent<ParticleSystem> ();
 		gameStatus = GameStatus.STARTING;
-		string path;
+		string themePath;
 		// A quality level of 0 loads the "Low" variant of the selected theme prefab, for example
 		// "Theme/" + level + "Low".
 		if (DataController.instance.qualityLevel > 0) {
-			path = "Theme/" + ApplicationController.selectedLevel;
+			themePath = "Theme/" + ApplicationController.selectedLevel;
 		} else {
-			path = "Theme/" + ApplicationController.selectedLevel + "Low";
+			themePath = "Theme/" + ApplicationController.selectedLevel + "Low";
 		}
-		levelController = Instantiate (Resources.Load (path) as GameObject).GetComponent<LevelController> ();
-		string path2;
+		levelController = Instantiate (Resources.Load (themePath) as GameObject).GetComponent<LevelController> ();
+		string trafficPath;
 		if (DataController.instance.qualityLevel > 0)
 		{
-			path2 = "General/TrafficControllerLow";
+			trafficPath = "General/TrafficControllerLow";
 		}
 		else
 		{
-			path2 = "General/TrafficControllerLow";
+			trafficPath = "General/TrafficControllerLow";
 		}
-		trafficController = Instantiate (Resources.Load (path2) as GameObject).GetComponent<TrafficController> ();
+		trafficController = Instantiate (Resources.Load (trafficPath) as GameObject).GetComponent<TrafficController> ();
 		GameObject car=Instantiate (CarSelect.Instance.CarPrefabMainView [ApplicationController.curentcarindex]);
 		carController = car.GetComponent<CarController> ();
 		car.transform.position = Vector3.zero;
@@ -700,11 +700,11 @@ public class GameController : MonoBehaviour
 		// everyParts[j] * 3.6 * speedFactor - 150. With everyParts[j] = 500 and speedFactor 1, the
 		// marker sits at z = 1650.
 		if (ApplicationController.isPreferences && ApplicationController.everyParts != null) {
-			GameObject gameObject = Resources.Load<GameObject> ("Starting");
+			GameObject startingPrefab = Resources.Load<GameObject> ("Starting");
 
 			for (int j = 0; j < ApplicationController.everyParts.Length; j++) {
-				GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject> (gameObject);
-				gameObject2.transform.position = new Vector3 (gameObject2.transform.position.x, gameObject2.transform.position.y, ApplicationController.everyParts [j] * 3.6f * this.carController.speedFactor - 150f);
+				GameObject marker = Instantiate (startingPrefab);
+				marker.transform.position = new Vector3 (marker.transform.position.x, marker.transform.position.y, ApplicationController.everyParts [j] * 3.6f * this.carController.speedFactor - 150f);
 			}
 			// This creates one fewer progress node than there are checkpoints. Each node is
 			// parented beside the template point with unit scale.
@@ -829,15 +829,15 @@ public class GameController : MonoBehaviour
 					// The next level unlocks only when lockNum + 1 equals customPassInt. With
 					// lockNum 2 and a level of 3 it becomes 3 and firstUp is set. A replayed
 					// earlier level sets firstUp false, and a level further ahead changes nothing.
-					int num3 = PlayerPrefs.GetInt ("lockNum", 0);
-					int num = PlayerPrefs.GetInt ("customPassInt", 1);
-					if (num3 + 1 >= num) {
-						if (num3 + 1 > num) {
+					int lockNum = PlayerPrefs.GetInt ("lockNum", 0);
+					int customPassInt = PlayerPrefs.GetInt ("customPassInt", 1);
+					if (lockNum + 1 >= customPassInt) {
+						if (lockNum + 1 > customPassInt) {
 							GameOverController.firstUp = false;
 						} else {
-							num3++;
+							lockNum++;
 							GameOverController.firstUp = true;
-							PlayerPrefs.SetInt ("lockNum", num3);
+							PlayerPrefs.SetInt ("lockNum", lockNum);
 						}
 					}
 				} else {
@@ -885,15 +885,15 @@ public class GameController : MonoBehaviour
 					carStatus = CarStatus.CRASHED;
 					displayGameOver ();
 					timeAttackLeftTime = ApplicationController.leftTime;
-					int num3 = PlayerPrefs.GetInt ("lockNum", 0);
-					int num = PlayerPrefs.GetInt ("customPassInt", 1);
-					if (num3 + 1 >= num) {
-						if (num3 + 1 > num) {
+					int lockNum = PlayerPrefs.GetInt ("lockNum", 0);
+					int customPassInt = PlayerPrefs.GetInt ("customPassInt", 1);
+					if (lockNum + 1 >= customPassInt) {
+						if (lockNum + 1 > customPassInt) {
 							GameOverController.firstUp = false;
 						} else {
-							num3++;
+							lockNum++;
 							GameOverController.firstUp = true;
-							PlayerPrefs.SetInt ("lockNum", num3);
+							PlayerPrefs.SetInt ("lockNum", lockNum);
 						}
 					}
 				} else {
@@ -930,15 +930,15 @@ public class GameController : MonoBehaviour
 					carStatus = CarStatus.CRASHED;
 					displayGameOver ();
 					timeAttackLeftTime = ApplicationController.leftTime;
-					int num3 = PlayerPrefs.GetInt ("lockNum", 0);
-					int num = PlayerPrefs.GetInt ("customPassInt", 1);
-					if (num3 + 1 >= num) {
-						if (num3 + 1 > num) {
+					int lockNum = PlayerPrefs.GetInt ("lockNum", 0);
+					int customPassInt = PlayerPrefs.GetInt ("customPassInt", 1);
+					if (lockNum + 1 >= customPassInt) {
+						if (lockNum + 1 > customPassInt) {
 							GameOverController.firstUp = false;
 						} else {
-							num3++;
+							lockNum++;
 							GameOverController.firstUp = true;
-							PlayerPrefs.SetInt ("lockNum", num3);
+							PlayerPrefs.SetInt ("lockNum", lockNum);
 						}
 					}
 				} else {
@@ -968,15 +968,15 @@ public class GameController : MonoBehaviour
 					carStatus = CarStatus.CRASHED;
 					displayGameOver ();
 					timeAttackLeftDistances = ApplicationController.leftDistance;
-					int num3 = PlayerPrefs.GetInt ("lockNum", 0);
-					int num = PlayerPrefs.GetInt ("customPassInt", 1);
-					if (num3 + 1 >= num) {
-						if (num3 + 1 > num) {
+					int lockNum = PlayerPrefs.GetInt ("lockNum", 0);
+					int customPassInt = PlayerPrefs.GetInt ("customPassInt", 1);
+					if (lockNum + 1 >= customPassInt) {
+						if (lockNum + 1 > customPassInt) {
 							GameOverController.firstUp = false;
 						} else {
-							num3++;
+							lockNum++;
 							GameOverController.firstUp = true;
-							PlayerPrefs.SetInt ("lockNum", num3);
+							PlayerPrefs.SetInt ("lockNum", lockNum);
 						}
 					}
 				} else if (timeAttackLeftTime <= 0f) {

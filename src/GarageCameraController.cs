@@ -144,10 +144,10 @@ public class GarageCameraController : MonoBehaviour {
 				// Mouse drag is used only with no touches, so on touch devices input is not
 				// counted twice.
 				if (Input.touchCount == 0 && Input.GetMouseButton (0)) {
-					Vector3 tempCursor = Input.mousePosition - lastMousePos;
+					Vector3 cursorDelta = Input.mousePosition - lastMousePos;
 					
-					cursorVelocity.x += tempCursor.x * cursorSpeed.x * .2f;
-					cursorVelocity.y -= tempCursor.y * cursorSpeed.y * .2f;
+					cursorVelocity.x += cursorDelta.x * cursorSpeed.x * .2f;
+					cursorVelocity.y -= cursorDelta.y * cursorSpeed.y * .2f;
 				}
 
 				if (Input.touchCount == 1) {

@@ -470,26 +470,26 @@ public class InGameController : MonoBehaviour
         var finalColor = new Color32(66, 139, 55, 0);
         var startScale = Vector3.one;
         var finalScale = Vector3.one * 0.7f;
-        float duration1 = 0.2f;
-        float duration2 = 0.1f;
+        float holdDuration = 0.2f;
+        float fadeDuration = 0.1f;
         float begin = Time.realtimeSinceStartup;
         timerLabel.enabled = true;
         timerLabel.text = "3";
-        timerLabel.color = new Color32(66, 139, 55, 255);
+        timerLabel.color = startColor;
         timerLabel.rectTransform.localScale = startScale;
-        while (Time.realtimeSinceStartup < begin + duration1)
+        while (Time.realtimeSinceStartup < begin + holdDuration)
         {
             yield return null;
         }
         begin = Time.realtimeSinceStartup;
-        while (Time.realtimeSinceStartup < begin + duration2)
+        while (Time.realtimeSinceStartup < begin + fadeDuration)
         {
-            timerLabel.color = Color.Lerp(startColor, finalColor, (Time.realtimeSinceStartup - begin) / duration2);
-            timerLabel.rectTransform.localScale = Vector3.Lerp(startScale, finalScale, (Time.realtimeSinceStartup - begin) / duration2);
+            timerLabel.color = Color.Lerp(startColor, finalColor, (Time.realtimeSinceStartup - begin) / fadeDuration);
+            timerLabel.rectTransform.localScale = Vector3.Lerp(startScale, finalScale, (Time.realtimeSinceStartup - begin) / fadeDuration);
             yield return null;
         }
         begin = Time.realtimeSinceStartup;
-        while (Time.realtimeSinceStartup < begin + duration1)
+        while (Time.realtimeSinceStartup < begin + holdDuration)
         {
             yield return null;
         }
@@ -497,19 +497,19 @@ public class InGameController : MonoBehaviour
         timerLabel.color = startColor;
         timerLabel.rectTransform.localScale = startScale;
         begin = Time.realtimeSinceStartup;
-        while (Time.realtimeSinceStartup < begin + duration1)
+        while (Time.realtimeSinceStartup < begin + holdDuration)
         {
             yield return null;
         }
         begin = Time.realtimeSinceStartup;
-        while (Time.realtimeSinceStartup < begin + duration2)
+        while (Time.realtimeSinceStartup < begin + fadeDuration)
         {
-            timerLabel.color = Color.Lerp(startColor, finalColor, (Time.realtimeSinceStartup - begin) / duration2);
-            timerLabel.rectTransform.localScale = Vector3.Lerp(startScale, finalScale, (Time.realtimeSinceStartup - begin) / duration2);
+            timerLabel.color = Color.Lerp(startColor, finalColor, (Time.realtimeSinceStartup - begin) / fadeDuration);
+            timerLabel.rectTransform.localScale = Vector3.Lerp(startScale, finalScale, (Time.realtimeSinceStartup - begin) / fadeDuration);
             yield return null;
         }
         begin = Time.realtimeSinceStartup;
-        while (Time.realtimeSinceStartup < begin + duration1)
+        while (Time.realtimeSinceStartup < begin + holdDuration)
         {
             yield return null;
         }
@@ -517,19 +517,19 @@ public class InGameController : MonoBehaviour
         timerLabel.color = startColor;
         timerLabel.rectTransform.localScale = startScale;
         begin = Time.realtimeSinceStartup;
-        while (Time.realtimeSinceStartup < begin + duration1)
+        while (Time.realtimeSinceStartup < begin + holdDuration)
         {
             yield return null;
         }
         begin = Time.realtimeSinceStartup;
-        while (Time.realtimeSinceStartup < begin + duration2)
+        while (Time.realtimeSinceStartup < begin + fadeDuration)
         {
-            timerLabel.color = Color.Lerp(startColor, finalColor, (Time.realtimeSinceStartup - begin) / duration2);
-            timerLabel.rectTransform.localScale = Vector3.Lerp(startScale, finalScale, (Time.realtimeSinceStartup - begin) / duration2);
+            timerLabel.color = Color.Lerp(startColor, finalColor, (Time.realtimeSinceStartup - begin) / fadeDuration);
+            timerLabel.rectTransform.localScale = Vector3.Lerp(startScale, finalScale, (Time.realtimeSinceStartup - begin) / fadeDuration);
             yield return null;
         }
         begin = Time.realtimeSinceStartup;
-        while (Time.realtimeSinceStartup < begin + duration1)
+        while (Time.realtimeSinceStartup < begin + holdDuration)
         {
             yield return null;
         }
@@ -543,19 +543,19 @@ public class InGameController : MonoBehaviour
             screenTimerEnded();
         }
         begin = Time.realtimeSinceStartup;
-        while (Time.realtimeSinceStartup < begin + duration1)
+        while (Time.realtimeSinceStartup < begin + holdDuration)
         {
             yield return null;
         }
         begin = Time.realtimeSinceStartup;
-        while (Time.realtimeSinceStartup < begin + duration2)
+        while (Time.realtimeSinceStartup < begin + fadeDuration)
         {
-            timerLabel.color = Color.Lerp(startColor, finalColor, (Time.realtimeSinceStartup - begin) / duration2);
-            timerLabel.rectTransform.localScale = Vector3.Lerp(startScale, finalScale, (Time.realtimeSinceStartup - begin) / duration2);
+            timerLabel.color = Color.Lerp(startColor, finalColor, (Time.realtimeSinceStartup - begin) / fadeDuration);
+            timerLabel.rectTransform.localScale = Vector3.Lerp(startScale, finalScale, (Time.realtimeSinceStartup - begin) / fadeDuration);
             yield return null;
         }
         begin = Time.realtimeSinceStartup;
-        while (Time.realtimeSinceStartup < begin + duration1)
+        while (Time.realtimeSinceStartup < begin + holdDuration)
         {
             yield return null;
         }
@@ -677,11 +677,11 @@ public class InGameController : MonoBehaviour
                             // bar. Example: z = 36000, leftDistance = 1000, speedFactor = 10 gives
                             // 36000*1000/3600 = 10000, divided by 10000 = 1.0, so the icon sits
                             // one full bar width to the right of its start.
-                            float pp = carController.transform.position.z*1000 / 3600 / (ApplicationController.leftDistance * carController.speedFactor);
+                            float progress = carController.transform.position.z*1000 / 3600 / (ApplicationController.leftDistance * carController.speedFactor);
                             // The icon moves only along x, from its recorded start, by the bar
                             // width times the fraction. Nothing here stops it going past the bar
                             // when the fraction exceeds 1.
-                            titleCar.anchoredPosition = new Vector2 (carPositionBegin.x+ bg.sizeDelta .x* pp, titleCar.anchoredPosition.y);
+                            titleCar.anchoredPosition = new Vector2 (carPositionBegin.x+ bg.sizeDelta .x* progress, titleCar.anchoredPosition.y);
                         }
                     }
                     else

@@ -38,16 +38,16 @@ public class ModeSelectController : MonoBehaviour {
         GarageController.instance.display();
 	}
  
-	public void buttonModeClicked(GameObject gameObjectt){
-		if (gameObjectt.name == "mode11") {
+	public void buttonModeClicked(GameObject modeObject){
+		if (modeObject.name == "mode11") {
 			ApplicationController.laneType = LaneType.TWOLANES;
-			bool tfhasBeenChanged = false;
+			bool hasBeenChanged = false;
 			if(!change11.activeSelf){
-				tfhasBeenChanged=true;
+				hasBeenChanged=true;
 			}
 			// Clicking the layout that is already active returns here, so no animation replays and
 			// the scores are not rebuilt.
-			if(!tfhasBeenChanged){
+			if(!hasBeenChanged){
 				return ;
 			}
 			change22.SetActive (false);
@@ -65,13 +65,13 @@ public class ModeSelectController : MonoBehaviour {
 			}else {
 				messagea.text = string.Empty;
 			}
-		}else if(gameObjectt.name == "mode22"){
+		}else if(modeObject.name == "mode22"){
 			ApplicationController.laneType = LaneType.FOURLANES;
-			bool tfhasBeenChanged = false;
+			bool hasBeenChanged = false;
 			if(!change22.activeSelf){
-				tfhasBeenChanged=true;
+				hasBeenChanged=true;
 			}
-			if(!tfhasBeenChanged){
+			if(!hasBeenChanged){
 				return ;
 			}
 			change11.SetActive (false);
@@ -88,22 +88,22 @@ public class ModeSelectController : MonoBehaviour {
 			}
 		} else {
 			// Clicking the mode that is already selected does nothing.
-			if (gameObjectt.name == curObj.name) {
+			if (modeObject.name == curObj.name) {
 				return;
 			}
 			if (modeAnimation != null) {
 				StopCoroutine (modeAnimation);
 			}
-			modeAnimation = animationsForMode (curObj, gameObjectt);
+			modeAnimation = animationsForMode (curObj, modeObject);
 			StartCoroutine (modeAnimation);
 			// The coroutine already received the previous object as lastMode, so curObj can be
 			// replaced now.
-			curObj = gameObjectt;
+			curObj = modeObject;
             // Only names "mode0" to "mode3" match; any other name leaves curMode and modeIndex
             // unchanged.
             for (int i = 0; i < 4; i++)
             {
-				if (gameObjectt.name == "mode" + i) {
+				if (modeObject.name == "mode" + i) {
                 SetItemfalse(i);
 					LevelMenuController.modeIndex =i;
 					//text change here
@@ -124,14 +124,13 @@ public class ModeSelectController : MonoBehaviour {
 	/// frame after the outgoing one.
 	/// </summary>
 	private IEnumerator animations(bool isModeForTwoWay){
-		bool change2 = true ;
 		if(!isModeForTwoWay){
 			Animation outTwoWay = gameObject.transform.Find ("modeSelectContainer/right/ModeDetail/WAY/Twoway").gameObject.GetComponent<Animation> ();
 			outTwoWay.Play ("unWay");
 			yield return null;
 			Animation goOneWay = gameObject.transform.Find ("modeSelectContainer/right/ModeDetail/WAY/Oneway").gameObject.GetComponent<Animation> ();	
 			goOneWay.Play ("Way");
-		}else if(isModeForTwoWay == change2){
+		}else if(isModeForTwoWay){
 			Animation outOneWay = gameObject.transform.Find ("modeSelectContainer/right/ModeDetail/WAY/Oneway").gameObject.GetComponent<Animation> ();
 			outOneWay.Play ("unWay");
 			yield return null;
@@ -476,15 +475,15 @@ public class ModeSelectController : MonoBehaviour {
 	}
 	public int curMode = 1;
 	/// <summary>
-	/// Shows only the marker at idex and hides the other three; idex must be 0 to 3.
+	/// Shows only the marker at index and hides the other three; index must be 0 to 3.
 	/// </summary>
-	private void SetItemfalse(int idex){
+	private void SetItemfalse(int index){
 		for(int i = 0 ; i<4;i++){
-			if(i!=idex){
+			if(i!=index){
 				Items[i].SetActive (false);
 			}
 		}
-		Items[idex].SetActive (true);
+		Items[index].SetActive (true);
 	}
 	public GameObject[] Items = new GameObject[4]; 
 }

@@ -22,7 +22,7 @@ public class Selected : MonoBehaviour{
     private Button lastButton;
     public CustomPass[] customPass;
 
-    private int indexnumaa;
+    private int lastButtonIndex;
 
     private static int lockNum;
 
@@ -177,14 +177,14 @@ public class Selected : MonoBehaviour{
         if (buttonsForCustomPass.transform.Find("lock").gameObject.activeSelf)
         {
             transform.Find("ImageGo/Button").gameObject.GetComponent<Button>().interactable = false;
-            // A locked stage returns before lastButton and indexnumaa change, so the start button
+            // A locked stage returns before lastButton and lastButtonIndex change, so the start button
             // still refers to the last unlocked stage chosen.
             return;
         }
         else
         {
             lastButton = buttonsForCustomPass;
-            indexnumaa = indexForButton(buttonsForCustomPass);
+            lastButtonIndex = indexForButton(buttonsForCustomPass);
         }            
     }
     //按钮按下之后要确定开始游戏的话还要点击下next按钮进入游戏
@@ -195,8 +195,8 @@ public class Selected : MonoBehaviour{
         {
             RiseSdk.Instance.ShowAd("passlevel");
             // Saves the chosen stage so gogogo reselects it when the screen next opens.
-            PlayerPrefs.SetInt("customPassInt", indexnumaa);
-            CustomPass currentCustomPass = customPass[indexnumaa-1];
+            PlayerPrefs.SetInt("customPassInt", lastButtonIndex);
+            CustomPass currentCustomPass = customPass[lastButtonIndex-1];
             // Stage data is indexed by levelID from here on, not by the button number, so each
             // entry's levelID must match its position for the right stage to load.
             passOneLevelIDToDetermineGameTypeAndLaneType(currentCustomPass.levelID);
@@ -206,9 +206,9 @@ public class Selected : MonoBehaviour{
     {
         // Splitting "Button12" on 'n' gives "Bu", "", "o12", so the number is expected at index 1;
         // any button name of another form throws in Split's result or int.Parse.
-        string[] myArray = customButton.name.Split('n');
-        string strArray = myArray[1];
-        int indexnum = int.Parse(strArray);
+        string[] nameParts = customButton.name.Split('n');
+        string numberText = nameParts[1];
+        int indexnum = int.Parse(numberText);
         return indexnum;
     }
     //按钮按下过后转换整个系统的信息

@@ -104,7 +104,7 @@ namespace UnityEngine
 
         public static Camera main {
             get {
-                foreach (var go in Host.SceneObjects(true)) {
+                foreach (var go in Host.SceneObjects()) {
                     if (go.tag != "MainCamera") continue;
                     foreach (var c in go.comps) if (c is Camera cam && cam.enabledFlag && !cam.destroyed) return cam;
                 }

@@ -161,7 +161,7 @@ namespace UnityEngine
         }
 
         // ---- lifecycle ----
-        internal static IEnumerable<GameObject> SceneObjects(bool activeOnly) {
+        internal static IEnumerable<GameObject> SceneObjects() {
             foreach (var go in objects.ToArray())
                 if (go.InScene && go.activeInHierarchy) yield return go;
         }

@@ -49,7 +49,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object FindObjectOfType(Type type) {
-            foreach (var o in Host.SceneObjects(false)) {
+            foreach (var o in Host.SceneObjects()) {
                 if (type.IsInstanceOfType(o)) return o;
                 foreach (var c in o.comps) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
             }
@@ -57,7 +57,7 @@ namespace UnityEngine
         }
         public static T[] FindObjectsOfType<T>() where T : Object {
             var list = new List<T>();
-            foreach (var o in Host.SceneObjects(false)) {
+            foreach (var o in Host.SceneObjects()) {
                 if (o is T t0) list.Add(t0);
                 foreach (var c in o.comps) if (!c.destroyed && c is T t) list.Add(t);
             }
@@ -165,7 +165,7 @@ namespace UnityEngine
         public static GameObject Find(string name) {
             if (name == null) return null;
             if (name.IndexOf('/') < 0) {
-                foreach (var o in Host.SceneObjects(true)) if (o.name == name) return o;
+                foreach (var o in Host.SceneObjects()) if (o.name == name) return o;
                 return null;
             }
             bool rootOnly = name.StartsWith("/");
@@ -173,7 +173,7 @@ namespace UnityEngine
             int i = name.IndexOf('/');
             string first = i < 0 ? name : name.Substring(0, i), rest = i < 0 ? null : name.Substring(i + 1);
             for (int pass = 0; pass < 2; pass++) {
-                foreach (var o in Host.SceneObjects(false)) {
+                foreach (var o in Host.SceneObjects()) {
                     if (o.name != first || (pass == 0) != (o.tr.parentT == null)) continue;
                     var t = rest == null ? o.tr : o.tr.Find(rest);
                     if (t != null && t.go.activeInHierarchy) return t.go;

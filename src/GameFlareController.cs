@@ -14,9 +14,9 @@ public class GameFlareController : MonoBehaviour {
 	public void prepare(){
 		// Prepare flare object
 		for (int i = 0; i < flares.Length; i ++) {
-			GameObject tempFlare = Instantiate(flarePrefab);
-			flares[i].flare = tempFlare.transform;
-			tempFlare.transform.parent = flares[i].container;
+			GameObject flareObject = Instantiate(flarePrefab);
+			flares[i].flare = flareObject.transform;
+			flareObject.transform.parent = flares[i].container;
 		}
 	}
 

@@ -34,16 +34,16 @@ using System.Collections.Generic;
 	private void InitAllGoodsId(){
 		// Needs settings.coinPacks and MiniGameController.instance. The list is never cleared, so
 		// calling this again adds duplicates.
-		foreach(CoinPackData idx in settings.coinPacks){
-			allgoodsId.Add(idx.id);
+		foreach(CoinPackData pack in settings.coinPacks){
+			allgoodsId.Add(pack.id);
 		}
 		allgoodsId.Add (MiniGameController.instance.tickets_id);
 	}
 	//  for goods
 	public bool IsGoodsIdLegel(string _id){
 		// Exact, case-sensitive match. A null id or an empty list gives false.
-		foreach(string idx in allgoodsId){
-			if(idx.Equals(_id)){
+		foreach(string goodsId in allgoodsId){
+			if(goodsId.Equals(_id)){
 				return true;
 			}
 		}

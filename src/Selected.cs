@@ -56,9 +56,9 @@ public class Selected : MonoBehaviour{
         // Reselects the stage last started (1 on a fresh save); if no button has that number,
         // nothing is preselected.
         int customPassInt = PlayerPrefs.GetInt("customPassInt", 1);
-        Transform tempButton = backGround.transform.Find("Button" + customPassInt);
+        Transform savedButton = backGround.transform.Find("Button" + customPassInt);
 
-        if (tempButton!=null)
+        if (savedButton!=null)
         {
             lastButton = backGround.transform.Find("Button" + customPassInt).GetComponent<Button>();
             // Setting buttonForDetail to the same button first keeps unactiveOtherDetail from
